@@ -1,0 +1,15 @@
+/*
+ * A progress bar that adds nothing to MyProgressBar.
+ */
+using Xamarin.Forms;
+using UIC;
+
+namespace PriroRel.MyViews.CLOLV
+{
+    class FormsMyProgressBar : MyProgressBar
+    {
+        public FormsMyProgressBar()
+        {
+        }
+    }
+}
