@@ -1,0 +1,104 @@
+// The example host: it does the platform's part only. It starts the stand-in platform, loads the
+// data file into the TV device stand-in, creates the program's Application and reads commands.
+using System;
+using System.Globalization;
+using System.Linq;
+using Xamarin.Forms;
+
+namespace Example
+{
+	static class Program
+	{
+		static int Main(string[] args)
+		{
+			if (args.Length < 1)
+			{
+				Console.Error.WriteLine("usage: example DATAFILE");
+				return 2;
+			}
+			Stubs.PlatformHost.Start();
+			Stubs.TvDevice.Current = Stubs.TvDevice.Load(args[0]);
+			PriroRel.App app = new PriroRel.App();
+			Stubs.PlatformHost.Pump();
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				string[] p = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				if (p.Length == 0)
+					continue;
+				try
+				{
+					switch (p[0])
+					{
+						case "quit": return 0;
+						case "size":
+							app.MainPage.Layout(new Rectangle(0, 0, double.Parse(p[1], CultureInfo.InvariantCulture), double.Parse(p[2], CultureInfo.InvariantCulture)));
+							break;
+						case "tap": Tap(app.MainPage, double.Parse(p[1], CultureInfo.InvariantCulture), double.Parse(p[2], CultureInfo.InvariantCulture)); break;
+						case "dump": Dump(app.MainPage, 0, 0, 0); break;
+						default: Console.WriteLine("error: unknown command " + p[0]); break;
+					}
+				}
+				catch (Exception e)
+				{
+					Console.WriteLine("error: " + e.Message);
+				}
+				Stubs.PlatformHost.Pump();
+				// Layout once more after the queued calls, as the platform does on its next frame.
+				if (app.MainPage.Width > 0)
+					app.MainPage.Layout(app.MainPage.Bounds);
+				Stubs.PlatformHost.Pump();
+			}
+			return 0;
+		}
+
+		static void Dump(Element e, int depth, double x0, double y0)
+		{
+			if (e is VisualElement ve)
+			{
+				if (!ve.IsVisible)
+					return;
+				Rectangle b = ve.Bounds;
+				x0 += b.X; y0 += b.Y;
+				string line = new string(' ', depth * 2) + e.GetType().Name + (string.IsNullOrEmpty(e.StyleId) ? "" : "#" + e.StyleId)
+					+ $" [{x0:0.#},{y0:0.#} {b.Width:0.#}x{b.Height:0.#}]";
+				if (e is Label l) line += " text=\"" + l.Text + "\"";
+				if (e is Button bt) line += " text=\"" + bt.Text + "\"";
+				if (ve.BackgroundColor != Color.Default) line += " back=" + ve.BackgroundColor.ToHex();
+				if (e is BoxView bv && bv.Color != Color.Default) line += " color=" + bv.Color.ToHex();
+				if (e is Label l2 && l2.TextColor != Color.Default) line += " fore=" + l2.TextColor.ToHex();
+				Console.WriteLine(line);
+			}
+			foreach (Element c in ((IElementController)e).LogicalChildren)
+				Dump(c, depth + 1, x0, y0);
+		}
+
+		/// <summary>Delivers a touch to the innermost visible view at the point that takes taps.</summary>
+		static void Tap(Element e, double x, double y)
+		{
+			View hit = null;
+			Find(e, x, y, 0, 0, ref hit);
+			TapGestureRecognizer tgr = hit?.GestureRecognizers.OfType<TapGestureRecognizer>().First();
+			if (tgr == null)
+				Console.WriteLine("tap: nothing at " + x + "," + y);
+			else
+				tgr.SendTapped(hit);
+		}
+
+		static void Find(Element e, double x, double y, double x0, double y0, ref View hit)
+		{
+			if (e is VisualElement ve)
+			{
+				if (!ve.IsVisible || ve.InputTransparent)
+					return;
+				x0 += ve.X; y0 += ve.Y;
+				if (x < x0 || y < y0 || x > x0 + ve.Width || y > y0 + ve.Height)
+					return;
+				if (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+					hit = v;
+			}
+			foreach (Element c in ((IElementController)e).LogicalChildren)
+				Find(c, x, y, x0, y0, ref hit);
+		}
+	}
+}

@@ -1,0 +1,52 @@
+using PriroRel.MainForm;
+using UIC.AppWindows;
+using UIC.OSD;
+using Xamarin.Forms;
+
+namespace PriroRel.FtvAppWindows
+{
+	/// <summary>The main window in Xamarin.Forms: a page holding the panels' root layout.</summary>
+	public class AppWindowForms : AppWindow
+	{
+		/// <summary>The page reports its size to the window before laying out its content.</summary>
+		public class WindowPage : ContentPage
+		{
+			AppWindowForms _Owner;
+
+			public WindowPage(AppWindowForms owner)
+			{
+				_Owner = owner;
+			}
+
+			protected override void OnSizeAllocated(double width, double height)
+			{
+				_Owner.OnWindowSize(width, height);
+				base.OnSizeAllocated(width, height);
+			}
+		}
+
+		/// <summary>Moves the input focus between the window's views.</summary>
+		public class FocusManagerForms
+		{
+			public View Focused { get; private set; }
+
+			public void DoRequestFocus(View v)
+			{
+				Focused = v;
+				v.Focus();
+			}
+		}
+
+		public WindowPage AppWindowContentPage;
+		public FocusManagerForms FocusManager = new FocusManagerForms();
+
+		public AppWindowForms()
+		{
+			AppWindowContentPage = new WindowPage(this);
+			OSD = new OSDManager();
+			PanelsLayoutManagerForms layout = new PanelsLayoutManagerForms(this);
+			PanelsLayout = layout;
+			AppWindowContentPage.Content = layout.RootLayout;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+
+namespace UIC.OSD
+{
+	/// <summary>Keeps the OSD panel shown over the video of a window.</summary>
+	public class OSDManager
+	{
+		public View CurrentView { get; private set; }
+
+		/// <summary>True while no OSD panel is shown (subtitles are no panel).</summary>
+		public bool IsNoneOrSubtitles => CurrentView == null;
+
+		public void OnRotate()
+		{
+			FrameworkConverter.FrameworkConverter.ForceLayout(CurrentView);
+		}
+	}
+}
