@@ -19,6 +19,7 @@ namespace Example
 			Stubs.PlatformHost.Start();
 			Stubs.TvDevice.Current = Stubs.TvDevice.Load(args[0]);
 			PriroRel.App app = new PriroRel.App();
+			Stubs.PlatformHost.Show(app.MainPage);
 			Stubs.PlatformHost.Pump();
 			string line;
 			while ((line = Console.ReadLine()) != null)

@@ -25,6 +25,24 @@ namespace Stubs
 			DependencyService.Register<ISystemResourcesProvider, StubResources>();
 		}
 
+		static readonly PropertyInfo _PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
+		/// <summary>Shows a page as the platform does: each element on it, and each added later, gets its
+		/// (invisible) renderer, which lets Xamarin.Forms measure and lay it out.</summary>
+		public static void Show(Page page)
+		{
+			Enable(page);
+			page.DescendantAdded += (s, e) => Enable(e.Element);
+		}
+
+		static void Enable(Element e)
+		{
+			if (e is VisualElement ve)
+				_PlatformEnabled.SetValue(ve, true);
+			foreach (Element c in ((IElementController)e).LogicalChildren)
+				Enable(c);
+		}
+
 		/// <summary>Runs the queued main-thread calls in order, until none is left.</summary>
 		public static void Pump()
 		{

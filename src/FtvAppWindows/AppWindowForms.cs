@@ -12,6 +12,7 @@ namespace PriroRel.FtvAppWindows
 		public class WindowPage : ContentPage
 		{
 			AppWindowForms _Owner;
+			Size _ReportedSize;
 
 			public WindowPage(AppWindowForms owner)
 			{
@@ -20,7 +21,12 @@ namespace PriroRel.FtvAppWindows
 
 			protected override void OnSizeAllocated(double width, double height)
 			{
-				_Owner.OnWindowSize(width, height);
+				// The window's own resizing changes the children, which lays the page out again at the same size.
+				if (_ReportedSize != new Size(width, height))
+				{
+					_ReportedSize = new Size(width, height);
+					_Owner.OnWindowSize(width, height);
+				}
 				base.OnSizeAllocated(width, height);
 			}
 		}
