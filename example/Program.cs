@@ -35,6 +35,21 @@ namespace Example
 						case "size":
 							app.MainPage.Layout(new Rectangle(0, 0, double.Parse(p[1], CultureInfo.InvariantCulture), double.Parse(p[2], CultureInfo.InvariantCulture)));
 							break;
+						case "key":
+							if (!Enum.TryParse(p[1], out UIC.Helpers.MyKeycode key) || key == UIC.Helpers.MyKeycode.Unknown)
+								Console.WriteLine("error: unknown key " + p[1]);
+							else
+							{
+								app.MainWindow.OnKeyPress(new UIC.Helpers.UICKeyEventArgs(key, true));
+								app.MainWindow.OnKeyPress(new UIC.Helpers.UICKeyEventArgs(key, false));
+							}
+							break;
+						case "action":
+							if (!Enum.TryParse(p[1], out UIC.Actions.EAction action))
+								Console.WriteLine("error: unknown action " + p[1]);
+							else if (!UIC.Actions.ActionsManager._m.Execute(action))
+								Console.WriteLine("error: nothing runs action " + p[1]);
+							break;
 						case "tap": Tap(app.MainPage, double.Parse(p[1], CultureInfo.InvariantCulture), double.Parse(p[2], CultureInfo.InvariantCulture)); break;
 						case "dump": Dump(app.MainPage, 0, 0, 0); break;
 						default: Console.WriteLine("error: unknown command " + p[0]); break;

@@ -8,7 +8,7 @@ using System.IO;
 
 namespace Stubs
 {
-	public class TvDevice
+	public partial class TvDevice
 	{
 		public class DeviceChannel
 		{
@@ -73,6 +73,15 @@ namespace Stubs
 				}
 			}
 			return d;
+		}
+
+		/// <summary>The channel playing now: the first in the file until the program switches.</summary>
+		public DeviceChannel CurrentChannel => _Current ?? (Channels.Count > 0 ? Channels[0] : null);
+		DeviceChannel _Current;
+
+		public void SwitchChannel(int number)
+		{
+			_Current = FindChannel(number);
 		}
 
 		public DeviceChannel FindChannel(int number)

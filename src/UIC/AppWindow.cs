@@ -1,4 +1,5 @@
 using System;
+using UIC.Helpers;
 using UIC.Layouts;
 using UIC.OSD;
 
@@ -34,6 +35,13 @@ namespace UIC.AppWindows
 			if (!_bSized || wasPortrait != DisplayState.IsPortrait)
 				PanelsLayout.AfterRotate(width, height);
 			_bSized = true;
+		}
+
+		/// <summary>A key from the platform: the OSD panel takes it first.</summary>
+		public virtual bool OnKeyPress(UICKeyEventArgs args)
+		{
+			bool processByGui = true;
+			return OSD != null && OSD.OnKeypress(args, ref processByGui);
 		}
 	}
 

@@ -1,3 +1,4 @@
+using UIC.Helpers;
 using Xamarin.Forms;
 
 namespace UIC.OSD
@@ -9,6 +10,12 @@ namespace UIC.OSD
 
 		/// <summary>True while no OSD panel is shown (subtitles are no panel).</summary>
 		public bool IsNoneOrSubtitles => CurrentView == null;
+
+		/// <summary>True when the shown OSD panel took the key.</summary>
+		public bool OnKeypress(UICKeyEventArgs args, ref bool processByGui)
+		{
+			return false;
+		}
 
 		public void OnRotate()
 		{
