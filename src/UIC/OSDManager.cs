@@ -4,7 +4,7 @@ using Xamarin.Forms;
 namespace UIC.OSD
 {
 	/// <summary>Keeps the OSD panel shown over the video of a window.</summary>
-	public class OSDManager
+	public partial class OSDManager
 	{
 		public View CurrentView { get; private set; }
 

@@ -42,7 +42,7 @@ namespace UIC.UIElemetModels
 namespace UIC
 {
 	/// <summary>A side video panel: its view lives in the main window's OSD parent panel.</summary>
-	public abstract class BaseVideoPanel
+	public abstract partial class BaseVideoPanel
 	{
 		public AppWindow OwnerAppWindow;
 
@@ -61,7 +61,7 @@ namespace UIC
 	}
 
 	/// <summary>Keeps the side video panel of a window and switches it by mode.</summary>
-	public abstract class VideoPanelManager
+	public abstract partial class VideoPanelManager
 	{
 		public AppWindow OwnerAppWindow;
 		public EVideoPanelMode VideoPanelMode { get; private set; }
