@@ -6,7 +6,7 @@ using Xamarin.Forms;
 namespace PriroRel.FtvAppWindows
 {
 	/// <summary>The main window in Xamarin.Forms: a page holding the panels' root layout.</summary>
-	public class AppWindowForms : AppWindow
+	public partial class AppWindowForms : AppWindow
 	{
 		/// <summary>The page reports its size to the window before laying out its content.</summary>
 		public class WindowPage : ContentPage

@@ -4,6 +4,7 @@ using PriroRel.MyViews;
 using ProgSharedRes;
 using UIC;
 using UIC.Actions;
+using UIC.Helpers;
 using UIC.UIElemetModels;
 using Xamarin.Forms;
 

@@ -1,4 +1,5 @@
 using System;
+using CPC;
 using FrameworkConverter;
 using PriroRel.FtvAppWindows;
 using PriroRel.MainForm.LeftCaption.Elements;

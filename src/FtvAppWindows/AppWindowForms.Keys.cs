@@ -1,0 +1,48 @@
+using PriroRel.MainForm;
+using PriroRel.MyViews;
+using UIC.Helpers;
+using Xamarin.Forms;
+
+namespace PriroRel.FtvAppWindows
+{
+	public partial class AppWindowForms
+	{
+		RcNumberTextBoxHelper _RcNumberTextBox;
+
+		/// <summary>The channel number entry of the window.</summary>
+		public RcNumberTextBoxHelper RcNumberTextBox => _RcNumberTextBox ?? (_RcNumberTextBox = new RcNumberTextBoxHelper(this));
+
+		/// <summary>A key goes to the OSD panel, then to the focused button, then to the channel
+		/// number entry.</summary>
+		public override bool OnKeyPress(UICKeyEventArgs args)
+		{
+			return base.OnKeyPress(args) || OnKeyPressForFocused(args) || RcNumberTextBox.OnKeyPress(args);
+		}
+
+		/// <summary>The focused button takes the key; Left and Right move the focus to the
+		/// visible button beside it.</summary>
+		bool OnKeyPressForFocused(UICKeyEventArgs args)
+		{
+			TextButtonView button = FocusManager.Focused as TextButtonView;
+			if (button == null || !(button.Parent is Layout<View> row))
+				return false;
+			if (button._FormsMyControlHelper.OnKeyPress(button, args))
+				return true;
+			if (args.Key != MyKeycode.DpadLeft && args.Key != MyKeycode.DpadRight)
+				return false;
+			if (args.bIsDown)
+			{
+				int step = args.Key == MyKeycode.DpadLeft ? -1 : 1;
+				for (int i = row.Children.IndexOf(button) + step; i >= 0 && i < row.Children.Count; i += step)
+				{
+					if (row.Children[i] is TextButtonView next && next.IsVisible)
+					{
+						FocusManager.DoRequestFocus(next);
+						break;
+					}
+				}
+			}
+			return true;
+		}
+	}
+}
