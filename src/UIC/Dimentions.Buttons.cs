@@ -5,8 +5,8 @@ namespace UIC
 		public static int ButtonsDiv = 8;
 		public static int VerticalDivForButtons = 12;
 		public static int Font_Small = 14;
-		public static int Font_Large = 22;
-		public static int Font_ExtraLarge = 30;
+		public static int Font_Large = 20;
+		public static int Font_ExtraLarge = 48;
 		public static int TextBoxShortWidth = 90;
 	}
 
