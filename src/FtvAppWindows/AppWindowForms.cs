@@ -1,4 +1,6 @@
 using PriroRel.MainForm;
+using UIC.Actions;
+using UIC.Actions.Items;
 using UIC.AppWindows;
 using UIC.OSD;
 using Xamarin.Forms;
@@ -49,10 +51,15 @@ namespace PriroRel.FtvAppWindows
 		public AppWindowForms()
 		{
 			AppWindowContentPage = new WindowPage(this);
+			MainWindow = this;
 			OSD = new OSDManager();
 			PanelsLayoutManagerForms layout = new PanelsLayoutManagerForms(this);
 			PanelsLayout = layout;
 			AppWindowContentPage.Content = layout.RootLayout;
+			VideoPanelManager = new VideoPanelManagerForms(this);
+			ActionsManager._m.Register(EAction.SwitchToGuide, () => SwitchToGuide.ShowGuide(false));
+			ActionsManager._m.Register(EAction.Options, () => VideoPanelManager.ToggleMode(EVideoPanelMode.Options));
+			ActionsManager._m.Register(EAction.TeleText, () => VideoPanelManager.ToggleMode(EVideoPanelMode.TeleText));
 		}
 	}
 }

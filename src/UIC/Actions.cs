@@ -11,6 +11,9 @@ namespace UIC.Actions
 		OSD_Volume_Mute,
 		ZoomInc,
 		ZoomDec,
+		SwitchToGuide,
+		Options,
+		TeleText,
 	}
 
 	/// <summary>Runs an action through the handler that the part owning it registered.</summary>

@@ -16,6 +16,8 @@ namespace UIC.AppWindows
 	/// </summary>
 	public abstract partial class AppWindow
 	{
+		/// <summary>The program's main window.</summary>
+		public static AppWindow MainWindow;
 		public EAppWnd ID = EAppWnd.MainWnd;
 		public DisplayState DisplayState = new DisplayState();
 		public PanelsLayoutManager PanelsLayout;

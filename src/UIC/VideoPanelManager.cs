@@ -82,6 +82,12 @@ namespace UIC
 			CreateAndSetPanel(mode, imps);
 		}
 
+		/// <summary>Opens the mode's panel, or closes it (None) when that mode is shown.</summary>
+		public void ToggleMode(EVideoPanelMode mode)
+		{
+			SetMode(VideoPanelMode == mode ? EVideoPanelMode.None : mode);
+		}
+
 		protected abstract void CreateAndSetPanel(EVideoPanelMode mode, MenuPanelInitParams imps);
 	}
 }

@@ -4,7 +4,7 @@ using UIC.AppWindows;
 namespace PriroRel.VideoPanels
 {
 	/// <summary>The radio side panel. Its screen is not in this code: only what the layout calls.</summary>
-	public class RadioContentPanel : BaseVideoPanel
+	public partial class RadioContentPanel : BaseVideoPanel
 	{
 		/// <summary>The layout that radio panels tell their minimum height on top.</summary>
 		public interface IRadioLayoutOwnerApi
