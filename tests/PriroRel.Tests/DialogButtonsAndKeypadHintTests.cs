@@ -61,6 +61,19 @@ namespace PriroRel.Tests
 		}
 
 		[Fact]
+		public void OptionsPanelOkNotTakenByThePageRunsTheStandardBack()
+		{
+			App app = Host.Start(1280, 720);
+			UIC.Actions.ActionsManager._m.Execute(UIC.Actions.EAction.Options);
+			Host.Settle(app);
+			TextButtonView ok = ((StackLayout)((StackLayout)((PanelsLayoutManagerForms)app.MainWindow.PanelsLayout)._OsdParentPanel.Content).Children[0]).Children.Cast<TextButtonView>().Single();
+			Assert.Equal("OK", ok.Text);
+			ok._FormsMyControlHelper.DoClick();
+			Assert.Equal(UIC.AppWindows.EVideoPanelMode.None, app.MainWindow.VideoPanelManager.VideoPanelMode);
+			Assert.Null(((PanelsLayoutManagerForms)app.MainWindow.PanelsLayout)._OsdParentPanel.Content);
+		}
+
+		[Fact]
 		public void RightOptionsModeShowsNoBackAndOkOnlyWithCaption()
 		{
 			App app = Host.Start(1280, 720);
