@@ -52,6 +52,7 @@ namespace PriroRel.FtvAppWindows
 			OSD = new OSDManager();
 			PanelsLayoutManagerForms layout = new PanelsLayoutManagerForms(this);
 			PanelsLayout = layout;
+			OSD.InitPanels(this);
 			AppWindowContentPage.Content = layout.RootLayout;
 		}
 	}

@@ -1,6 +1,7 @@
 using CPC.Customization;
 using CPC.Customization.Win;
 using CPC.Utils;
+using FrameworkConverter;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,7 +117,7 @@ namespace PriroRel.OSD
             // receiver, which pushes the remaining items to the right edge.
             int iColumn = _MainLayout.ColumnDefinitions.Count;
             _MainLayout.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Star });
-            FrameworkConverter.GridAdd(_MainLayout, new PriroRel.MyViews.NativeTouchReceiverMoveWnd(_ButtonBaseParams.OwnerAppWindow), iColumn, 0);
+            FrameworkConverter.FrameworkConverter.GridAdd(_MainLayout, new PriroRel.MyViews.NativeTouchReceiverMoveWnd(_ButtonBaseParams.OwnerAppWindow), iColumn, 0);
 
 
             // Volume goes inline here only when it is not placed on the second line; otherwise it
@@ -158,7 +159,7 @@ namespace PriroRel.OSD
                 _TopPanelVolumeView = new PriroRel.UIElements.TopPanel.TopPanelVolumeView(this.OwnerAppWindow);
 
                 _MainLayout.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
-                FrameworkConverter.GridAdd(_MainLayout, _TopPanelVolumeView.Root, 0, 1);
+                FrameworkConverter.FrameworkConverter.GridAdd(_MainLayout, _TopPanelVolumeView.Root, 0, 1);
                 Grid.SetColumnSpan(_TopPanelVolumeView.Root, _MainLayout.ColumnDefinitions.Count);
                 _TopPanelVolumeView.SetSecondLineMode(true);
 
@@ -169,7 +170,7 @@ namespace PriroRel.OSD
 
             // When a delayed size callback is installed, items start hidden until the first width
             // pass places them.
-            if (FrameworkConverter.SetDelayedSizeChangedIfNeed(_MainLayout, new Action(UpdateVisibleOfButtons)))
+            if (FrameworkConverter.FrameworkConverter.SetDelayedSizeChangedIfNeed(_MainLayout, new Action(UpdateVisibleOfButtons)))
                 HideAllItems();
 
             // In right-menu mode the menu panel comes last, after all buttons, so it ends up at

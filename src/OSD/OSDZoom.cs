@@ -3,6 +3,7 @@ using PriroRel.MyViews;
 using System;
 using System.Linq;
 using UIC.Actions;
+using UIC.Helpers;
 using Xamarin.Forms;
 
 namespace PriroRel.OSD

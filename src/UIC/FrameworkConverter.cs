@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace FrameworkConverter
 {
 	/// <summary>Helpers that hide the differences between UI frameworks.</summary>
-	public static class FrameworkConverter
+	public static partial class FrameworkConverter
 	{
 		/// <summary>Adds the view to the grid at the column and row.</summary>
 		public static void GridAdd(this Grid grid, View v, int column, int row)

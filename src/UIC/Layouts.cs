@@ -69,7 +69,7 @@ namespace UIC.Layouts
 		public abstract void SetMainVideoPanelColor(Color c);
 	}
 
-	public static class ExpandedButtonPanelForLeftCaptionMenu
+	public static partial class ExpandedButtonPanelForLeftCaptionMenu
 	{
 		/// <summary>The toolbar height measured last; the right description frame starts below it.</summary>
 		public static double g_LastToolbarHeight;

@@ -14,7 +14,7 @@ namespace UIC.OSD
 		/// <summary>True when the shown OSD panel took the key.</summary>
 		public bool OnKeypress(UICKeyEventArgs args, ref bool processByGui)
 		{
-			return false;
+			return PanelsOnKeypress(args, ref processByGui);
 		}
 
 		public void OnRotate()
