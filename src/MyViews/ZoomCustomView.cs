@@ -16,6 +16,7 @@ namespace PriroRel.MyViews
 
 		public ZoomCustomView()
 		{
+			StyleId = "ZoomView";
 			Content = _Slider;
 			_Slider.ValueChanged += (s, e) =>
 			{
