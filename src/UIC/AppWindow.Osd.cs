@@ -2,14 +2,6 @@ using System;
 
 namespace UIC.AppWindows
 {
-	/// <summary>What the side menu shows.</summary>
-	public enum ELeftPanelMode
-	{
-		None,
-		NewGroups01,
-		NewGroups02,
-	}
-
 	public static partial class LeftPanelMode
 	{
 		public static bool IsNone(ELeftPanelMode mode)
@@ -21,7 +13,7 @@ namespace UIC.AppWindows
 	/// <summary>The side menu's mode, and who follows it.</summary>
 	public partial class LeftMenuPanelManager
 	{
-		public ELeftPanelMode LeftPanelMode { get; private set; }
+		public ELeftPanelMode LeftPanelMode { get; private set; } = ELeftPanelMode.None;
 		public event Action<ELeftPanelMode> OnChangeMenuMode;
 	}
 
