@@ -82,6 +82,26 @@ namespace PriroRel.Tests
 			Assert.True(Find(app.MainPage, "TopButtonChannelContextMenu").IsVisible);
 		}
 
+		[Fact]
+		public void ToolbarVolumeGoesBeforeDescriptionOnWhiteVideo()
+		{
+			// A toolbar of 276: after the context menu and back button, room for the volume or the
+			// description button, not both.
+			App app = Host.Start(414, 300);
+			ActionsManager._m.Execute(EAction.CallVolumeInc);
+			Host.Settle(app);
+			Assert.Equal(276, Find(app.MainPage, "OSDToolbar").Width);
+			Assert.True(Find(app.MainPage, "TopButtonRightDescription").IsVisible);
+			Assert.False(Find(app.MainPage, "TopPanelVolumeView").IsVisible);
+			Key(app, MyKeycode.Escape);
+
+			app.MainWindow.VideoPanelManager.SetMode(UIC.AppWindows.EVideoPanelMode.LiveWhite);
+			ActionsManager._m.Execute(EAction.CallVolumeInc);
+			Host.Settle(app);
+			Assert.False(Find(app.MainPage, "TopButtonRightDescription").IsVisible);
+			Assert.True(Find(app.MainPage, "TopPanelVolumeView").IsVisible);
+		}
+
 		[Fact(Skip = "needs the video surface, branch issue9")]
 		public void ZoomOsdStepsResetsAndFollowsSlider()
 		{
