@@ -34,5 +34,7 @@ namespace UIC.AppWindows
 		EPG_LIST,
 		NewGroups01,
 		NewGroups02,
+		/// <summary>The side menu shows nothing.</summary>
+		None,
 	}
 }

@@ -55,6 +55,7 @@ namespace PriroRel.FtvAppWindows
 			OSD = new OSDManager();
 			PanelsLayoutManagerForms layout = new PanelsLayoutManagerForms(this);
 			PanelsLayout = layout;
+			OSD.InitPanels(this);
 			AppWindowContentPage.Content = layout.RootLayout;
 			VideoPanelManager = new VideoPanelManagerForms(this);
 			ActionsManager._m.Register(EAction.SwitchToGuide, () => SwitchToGuide.ShowGuide(false));
