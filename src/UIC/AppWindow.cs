@@ -41,7 +41,7 @@ namespace UIC.AppWindows
 		public virtual bool OnKeyPress(UICKeyEventArgs args)
 		{
 			bool processByGui = true;
-			return OSD != null && OSD.OnKeypress(args, ref processByGui);
+			return OSD != null && (OSD.OnKeypress(args, ref processByGui) || OnKeyPressChannelInfo(args));
 		}
 	}
 
