@@ -9,11 +9,4 @@ namespace UIC
 		public bool bForceAllScreenOnSmallScreen => ScreenWidthDip < 480;
 	}
 
-	/// <summary>Interim until the shared SwitchToGuide lands on main.</summary>
-	public static partial class SwitchToGuide
-	{
-		public static void ShowGuide(bool fromChannelInfo)
-		{
-		}
-	}
 }
