@@ -80,6 +80,7 @@ namespace Example
 					+ $" [{x0:0.#},{y0:0.#} {b.Width:0.#}x{b.Height:0.#}]";
 				if (e is Label l) line += " text=\"" + l.Text + "\"";
 				if (e is Button bt) line += " text=\"" + bt.Text + "\"";
+				if (e is ProgressBar pb) line += " progress=" + pb.Progress.ToString("0.00", CultureInfo.InvariantCulture);
 				if (ve.BackgroundColor != Color.Default) line += " back=" + ve.BackgroundColor.ToHex();
 				if (e is BoxView bv && bv.Color != Color.Default) line += " color=" + bv.Color.ToHex();
 				if (e is Label l2 && l2.TextColor != Color.Default) line += " fore=" + l2.TextColor.ToHex();

@@ -57,6 +57,7 @@ namespace PriroRel.FtvAppWindows
 			PanelsLayout = layout;
 			AppWindowContentPage.Content = layout.RootLayout;
 			VideoPanelManager = new VideoPanelManagerForms(this);
+			CPC.Engines.CurrentChannelStore.OnUpdateCurrentChannelFields += ch => CPC.PlatformDepended.Sync.UIRunAsync(OnSetChannel);
 			ActionsManager._m.Register(EAction.SwitchToGuide, () => SwitchToGuide.ShowGuide(false));
 			ActionsManager._m.Register(EAction.Options, () => VideoPanelManager.ToggleMode(EVideoPanelMode.Options));
 			ActionsManager._m.Register(EAction.TeleText, () => VideoPanelManager.ToggleMode(EVideoPanelMode.TeleText));

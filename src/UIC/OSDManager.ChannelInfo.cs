@@ -24,11 +24,17 @@ namespace UIC.OSD
 		{
 			if (_ChannelInfoModel == null)
 			{
+				// With no side panel the channel info is the full OSD over the video.
+				if (wnd.VideoPanelManager.VideoPanelMode == EVideoPanelMode.None)
+					wnd.VideoPanelManager.SetMode(EVideoPanelMode.FullOSD);
 				_ChannelInfoViews = new ChannelInfoViews(wnd);
 				ChannelInfoModel model = new ChannelInfoModel(_ChannelInfoViews, isManualChannelInfo);
 				_ChannelInfoModel = model;
 				CurrentView = _ChannelInfoViews.Zones.RootView;
-				((PriroRel.MainForm.PanelsLayoutManagerForms)wnd.PanelsLayout).RootLayout.Children.Add(CurrentView);
+				PriroRel.MainForm.PanelsLayoutManagerForms layout = (PriroRel.MainForm.PanelsLayoutManagerForms)wnd.PanelsLayout;
+				Grid.SetColumn(CurrentView, layout._LeftMenuAndOsdLayoutManager.VideoColumn);
+				Grid.SetRow(CurrentView, layout._LeftMenuAndOsdLayoutManager.VideoRow);
+				layout.RootLayout.Children.Add(CurrentView);
 				Device.StartTimer(TimeSpan.FromSeconds(1), () =>
 				{
 					model.OnTimer();
@@ -46,6 +52,9 @@ namespace UIC.OSD
 			lock (_ChannelInfoModel)
 				_ChannelInfoModel._bWorking = false;
 			_ChannelInfoModel.OnDestroy();
+			AppWindow wnd = _ChannelInfoViews.OwnerAppWindow;
+			if (wnd.VideoPanelManager.VideoPanelMode == EVideoPanelMode.FullOSD)
+				wnd.VideoPanelManager.SetMode(EVideoPanelMode.None);
 			((Layout<View>)CurrentView.Parent)?.Children.Remove(CurrentView);
 			_ChannelInfoModel = null;
 			_ChannelInfoViews = null;
