@@ -101,8 +101,12 @@ namespace PriroRel.Tests
 			ChannelInfoViews v = Press(app, MyKeycode.KEY_4);
 			Assert.False(v._NetworkStateOrHintText.IsVisible);
 			Assert.False(v._TransponderText.IsVisible && v._TransponderText.Text != "");
-			System.Threading.Thread.Sleep(1500);
-			Host.Settle(app);
+			// The panel's one-second timer fills the file time.
+			for (int i = 0; i < 30 && string.IsNullOrEmpty(v._CurrentEpgDescription.Text); i++)
+			{
+				System.Threading.Thread.Sleep(100);
+				Host.Settle(app);
+			}
 			Assert.Matches(@"^0:0[1-3] / 1:30:00$", v._CurrentEpgDescription.Text);
 			Assert.True(v._CurrentEpgDescription.IsVisible);
 		}
