@@ -7,8 +7,9 @@ namespace CPC.Engines
 		{
 			if (!Stubs.TvDevice.Current.Channels.Exists(c => c.Number == number))
 				return false;
-			Stubs.TvDevice.Current.SwitchChannel(number);
+			Stubs.TvDevice.Current.StartPlayback(number);
 			OnUpdateCurrentChannelFields?.Invoke(UI_GetCurrent_Channel());
+			GraphStatus.RaisePlaybackStatusChanged();
 			return true;
 		}
 	}

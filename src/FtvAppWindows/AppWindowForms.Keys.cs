@@ -13,10 +13,10 @@ namespace PriroRel.FtvAppWindows
 		public RcNumberTextBoxHelper RcNumberTextBox => _RcNumberTextBox ?? (_RcNumberTextBox = new RcNumberTextBoxHelper(this));
 
 		/// <summary>A key goes to the OSD panel, then to the focused button, then to the channel
-		/// number entry.</summary>
+		/// number entry, then to the channel info.</summary>
 		public override bool OnKeyPress(UICKeyEventArgs args)
 		{
-			return base.OnKeyPress(args) || OnKeyPressForFocused(args) || RcNumberTextBox.OnKeyPress(args);
+			return base.OnKeyPress(args) || OnKeyPressForFocused(args) || RcNumberTextBox.OnKeyPress(args) || OnKeyPressChannelInfo(args);
 		}
 
 		/// <summary>The focused button takes the key; Left and Right move the focus to the

@@ -43,7 +43,7 @@ namespace UIC.AppWindows
 		public virtual bool OnKeyPress(UICKeyEventArgs args)
 		{
 			bool processByGui = true;
-			return OSD != null && OSD.OnKeypress(args, ref processByGui);
+			return OSD != null && (OSD.OnKeypress(args, ref processByGui) || OSD.OnKeypressChannelInfo(args));
 		}
 	}
 
