@@ -21,6 +21,15 @@ namespace Stubs
 		{
 			SwitchChannel(number);
 			PlayStartUtc = DateTime.UtcNow;
+			Stopped = false;
+		}
+
+		/// <summary>True after the program stopped the player, until it plays a channel again.</summary>
+		public bool Stopped;
+
+		public void StopPlayback()
+		{
+			Stopped = true;
 		}
 
 		bool LoadInfoRecord(string[] p)

@@ -17,6 +17,8 @@ namespace Stubs
 			public string Tuner;
 			public int Zoom;
 			public int VideoWidth, VideoHeight;
+			/// <summary>The display aspect the decoder reports: WxH/X:Y in the file, else W:H.</summary>
+			public int AspectX, AspectY;
 			public bool Recording;
 			public List<DeviceEvent> Events = new List<DeviceEvent>();
 		}
@@ -32,7 +34,7 @@ namespace Stubs
 		public List<DeviceChannel> Channels = new List<DeviceChannel>();
 		public int DisplayWidthPx, DisplayHeightPx;
 
-		/// <summary>Reads the data file: "channel NUM TUNER WxH ZOOM REC NAME..." and
+		/// <summary>Reads the data file: "channel NUM TUNER WxH[/X:Y] ZOOM REC NAME..." and
 		/// "event NUM yyyy-MM-ddTHH:mm MINUTES TITLE..." (times in UTC); '#' starts a comment.</summary>
 		public static TvDevice Load(string path)
 		{
@@ -49,10 +51,11 @@ namespace Stubs
 				{
 					if (p[0] == "channel")
 					{
-						string[] wh = p[3].Split('x');
+						string[] wh = p[3].Split('x', '/', ':');
 						d.Channels.Add(new DeviceChannel
 						{
 							Number = int.Parse(p[1]), Tuner = p[2], VideoWidth = int.Parse(wh[0]), VideoHeight = int.Parse(wh[1]),
+							AspectX = int.Parse(wh[wh.Length > 2 ? 2 : 0]), AspectY = int.Parse(wh[wh.Length > 2 ? 3 : 1]),
 							Zoom = int.Parse(p[4]), Recording = p[5] == "rec", Name = string.Join(" ", p, 6, p.Length - 6)
 						});
 					}

@@ -8,6 +8,7 @@ namespace CPC.Engines
 			if (!Stubs.TvDevice.Current.Channels.Exists(c => c.Number == number))
 				return false;
 			Stubs.TvDevice.Current.StartPlayback(number);
+			Main.ReportVideo(BaseEngine.GraphID.Current());
 			OnUpdateCurrentChannelFields?.Invoke(UI_GetCurrent_Channel());
 			GraphStatus.RaisePlaybackStatusChanged();
 			return true;

@@ -1,7 +1,7 @@
 namespace CPC.Engines.ProgEngine
 {
 	/// <summary>The engine's platform API: what the UI tells the player device.</summary>
-	public class EnginePlatformApiCPCImp
+	public partial class EnginePlatformApiCPCImp
 	{
 		public class OsWrapperApi
 		{

@@ -11,6 +11,11 @@ namespace FrameworkConverter
 			HasShadow = false;
 		}
 
+		public void SetBorderColor(Color c)
+		{
+			BorderColor = c;
+		}
+
 		public void SetCornerRadius(int radius)
 		{
 			CornerRadius = radius;

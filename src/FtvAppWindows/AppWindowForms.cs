@@ -58,6 +58,7 @@ namespace PriroRel.FtvAppWindows
 			OSD.InitPanels(this);
 			AppWindowContentPage.Content = layout.RootLayout;
 			VideoPanelManager = new VideoPanelManagerForms(this);
+			new PriroRel.PlaybackUI.TvPlaybackPanel(this).Create(BaseEngine.GraphID.Current(), 0);
 			CPC.Engines.CurrentChannelStore.OnUpdateCurrentChannelFields += ch => CPC.PlatformDepended.Sync.UIRunAsync(OnSetChannel);
 			ActionsManager._m.Register(EAction.SwitchToGuide, () => SwitchToGuide.ShowGuide(false));
 			ActionsManager._m.Register(EAction.Options, () => VideoPanelManager.ToggleMode(EVideoPanelMode.Options));

@@ -35,7 +35,7 @@ namespace PriroRel.MainForm
 				return _RootLayout;
 			}
 		}
-		internal View MainRootLayout
+		public override View MainRootLayout
 		{
 			get
 			{
@@ -61,7 +61,6 @@ namespace PriroRel.MainForm
         internal GradientStackLayout2 _RightDescriptionLayout;
         internal LeftMenuAndOsdLayoutManager _LeftMenuAndOsdLayoutManager;
 
-        public VideoPanelsLayoutManagerBase VideoPanelsLayout;
         public ButtonsPanelForRadio _ButtonsPanelForRadio;
 
         public static int RootLayoutVideoRowIndex;

@@ -77,7 +77,7 @@ namespace PriroRel.PlaybackUI
 
 			if (!CPC.Customization.GlobalUI.bTransparentUiBackground)
 			{
-				_RootLayout.BackgroundColor = EvviroSharedRes.MyColors.Black;
+				_RootLayout.BackgroundColor = ProgSharedRes.MyColors.Black;
 			}
 
 			{
@@ -125,7 +125,7 @@ namespace PriroRel.PlaybackUI
 		/// </summary>
 		public override void OnResizeMainLayout()
 		{
-			if (__Index != 0 || !_bSizeInited)
+			if (_Index != 0 || !_bSizeInited)
 			{
 				ManualUpdateLayout(false);
 			}
@@ -178,7 +178,7 @@ namespace PriroRel.PlaybackUI
 
 		void SelectGraph()
 		{
-			CPC.Engines.EvviroEngine.IEnginePlatformApi.g_EnginePlatformApi.EnAPI_Graph_Select(_GraphID);
+			CPC.Engines.ProgEngine.IEnginePlatformApi.g_EnginePlatformApi.EnAPI_Graph_Select(_GraphID);
 		}
 
 		void OnLongPress()
@@ -189,7 +189,7 @@ namespace PriroRel.PlaybackUI
 			{
 				if (index == 0)
 				{
-					CPC.Engines.EvviroEngine.IEnginePlatformApi.g_EnginePlatformApi.EnAPI_Graph_Close(_GraphID);
+					CPC.Engines.ProgEngine.IEnginePlatformApi.g_EnginePlatformApi.EnAPI_Graph_Close(_GraphID);
 				}
 			}, false);
 		}
@@ -245,7 +245,7 @@ namespace PriroRel.PlaybackUI
 				}
 
 				var pl = OwnerAppWindow.PanelsLayout.VideoPanelsLayout;
-				View vv = _Frame ?? _RootLayout;
+				View vv = (View)_Frame ?? _RootLayout;
 
 				pl.RemoveVideoPanel(vv);
 			}
@@ -327,13 +327,13 @@ namespace PriroRel.PlaybackUI
 
 		public void InitEvents()
 		{
-			CPC.Engines.EvviroEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.InitRender_AddEvent(AsyncThread_InitPlayer);
-			CPC.Engines.EvviroEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.VideoSizeChanged_AddEvent(OnVideoSize);
+			CPC.Engines.ProgEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.InitRender_AddEvent(AsyncThread_InitPlayer);
+			CPC.Engines.ProgEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.VideoSizeChanged_AddEvent(OnVideoSize);
 		}
 		public virtual void DoneEvents()
 		{
-			CPC.Engines.EvviroEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.VideoSizeChanged_RemoveEvent(OnVideoSize);
-			CPC.Engines.EvviroEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.InitRender_RemoveEvent(AsyncThread_InitPlayer);
+			CPC.Engines.ProgEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.VideoSizeChanged_RemoveEvent(OnVideoSize);
+			CPC.Engines.ProgEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi._BackApi.InitRender_RemoveEvent(AsyncThread_InitPlayer);
 		}
 
 		public void AsyncThread_InitPlayer(BaseEngine.GraphID graphID)
@@ -835,7 +835,7 @@ namespace PriroRel.PlaybackUI
 		protected override void RemoveVideoPanel()
 		{
 			var pl = OwnerAppWindow.PanelsLayout.VideoPanelsLayout;
-			View ff = _Frame ?? _RootLayout;
+			View ff = (View)_Frame ?? _RootLayout;
 			pl.RemoveVideoPanel(ff);
 		}
 
@@ -925,7 +925,7 @@ namespace PriroRel.PlaybackUI
 				return;
 			// The main window is always transparent. Picture-in-picture windows are red while
 			// recording, otherwise the gradient colour.
-			var br = _Index == 0 ? EvviroSharedRes.MyColors.Transparent : rec ? EvviroSharedRes.MyColors.Red : EvviroSharedRes.WFBackgroudManager.CreateGradientBackgroundColor(255)[1];
+			var br = _Index == 0 ? ProgSharedRes.MyColors.Transparent : rec ? ProgSharedRes.MyColors.Red : ProgSharedRes.WFBackgroudManager.CreateGradientBackgroundColor(255)[1];
 			_Frame.SetBorderColor(br);
 		}
 
@@ -965,7 +965,7 @@ namespace PriroRel.PlaybackUI
 							HeightRequest = UIC.Dimentions.Font_Small,
 							Margin = new Thickness(UIC.Dimentions.LabelLeft)
 						};
-						img.Source = EvviroSharedRes.UIImagesManager.MyImageFromResource("toolbar_record");
+						img.Source = ProgSharedRes.UIImagesManager.MyImageFromResource("toolbar_record");
 						_RecordIndLayout.Children.Add(img);
 					}
 					GridAdd(_RootLayout, _RecordIndLayout);

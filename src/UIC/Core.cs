@@ -19,6 +19,8 @@ namespace UIC
 	public static partial class Dimentions
 	{
 		public static int LeftRightBorder = 8;
+		/// <summary>The space left of a label.</summary>
+		public static int LabelLeft = 4;
 	}
 
 	/// <summary>User options that change the layout.</summary>

@@ -18,6 +18,7 @@ namespace UIC.Layouts
 		}
 
 		public AppWindow OwnerAppWindow;
+		public VideoPanelsLayoutManagerBase VideoPanelsLayout;
 		protected EPLMMode _PlmMode;
 		protected bool bSkipLayoutChanges;
 		protected bool _bIsResizeMode;
@@ -29,6 +30,9 @@ namespace UIC.Layouts
 		{
 			OwnerAppWindow = wnd;
 		}
+
+		/// <summary>The window's root view; video windows are placed relative to it.</summary>
+		public abstract View MainRootLayout { get; }
 
 		public virtual bool IsMouseInMenuPanel()
 		{
@@ -67,6 +71,13 @@ namespace UIC.Layouts
 		public abstract void ResizeVideoPanels();
 
 		public abstract void SetMainVideoPanelColor(Color c);
+
+		/// <summary>Places a player's view; index 0 is the main video, above 0 picture-in-picture.</summary>
+		public abstract void SetupVideoPanel(View v, int index, object panel);
+
+		public abstract void SetVideoPanelIndex(View v, int index, object panel);
+
+		public abstract void RemoveVideoPanel(View v);
 	}
 
 	public static partial class ExpandedButtonPanelForLeftCaptionMenu
