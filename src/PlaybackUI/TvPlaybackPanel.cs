@@ -314,14 +314,14 @@ namespace PriroRel.PlaybackUI
 
 		private void SetZoomValue(int percent)
 		{
-			// Zoom is stored as a factor: 150 percent becomes 1.5f. Reading it back truncates to
-			// an integer percent.
+			// Zoom is stored as a factor: 150 percent becomes 1.5f. Reading it back rounds to the
+			// nearest integer percent.
 			_ChannelZoom = percent / 100f;
 		}
 
 		public int IVideoWindow_GetZoom()
 		{
-			return (int)(_ChannelZoom * 100f);
+			return (int)Math.Round(_ChannelZoom * 100f);
 		}
 		#endregion
 

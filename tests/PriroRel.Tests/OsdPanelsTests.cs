@@ -102,7 +102,7 @@ namespace PriroRel.Tests
 			Assert.True(Find(app.MainPage, "TopPanelVolumeView").IsVisible);
 		}
 
-		[Fact(Skip = "needs the video surface, branch issue9")]
+		[Fact]
 		public void ZoomOsdStepsResetsAndFollowsSlider()
 		{
 			App app = Host.Start(1280, 720);
@@ -120,7 +120,7 @@ namespace PriroRel.Tests
 			Assert.Equal(225, UIC.Actions.Items.ZoomIn.GetZoom());
 		}
 
-		[Fact(Skip = "needs the video surface, branch issue9")]
+		[Fact]
 		public void ZoomStaysWithinBounds()
 		{
 			App app = Host.Start(1280, 720);
