@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xamarin.Forms;
 using Xunit;
 
@@ -34,6 +35,13 @@ namespace PriroRel.Tests
 			Stubs.PlatformHost.Pump();
 			app.MainPage.Layout(app.MainPage.Bounds);
 			Stubs.PlatformHost.Pump();
+		}
+
+		public static VisualElement Find(Element e, string id)
+		{
+			if (e is VisualElement v && v.StyleId == id)
+				return v;
+			return ((IElementController)e).LogicalChildren.Select(c => Find(c, id)).FirstOrDefault(f => f != null);
 		}
 
 		public static Rectangle AbsBounds(VisualElement v)

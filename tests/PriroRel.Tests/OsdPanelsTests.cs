@@ -15,13 +15,6 @@ namespace PriroRel.Tests
 			Host.Settle(app);
 		}
 
-		static VisualElement Find(Element e, string id)
-		{
-			if (e is VisualElement v && v.StyleId == id)
-				return v;
-			return ((IElementController)e).LogicalChildren.Select(c => Find(c, id)).FirstOrDefault(f => f != null);
-		}
-
 		[Fact]
 		public void VolumeOsdStepsMutesAndClosesByKeys()
 		{
@@ -35,14 +28,14 @@ namespace PriroRel.Tests
 			Key(app, MyKeycode.DpadRight);
 			Key(app, MyKeycode.DpadLeft);
 			Assert.Equal(60, Stubs.TvDevice.Current.Volume);
-			Assert.Equal("60%", ((Label)Find(app.MainWindow.OSD.CurrentView, "VolumeLevel")).Text);
+			Assert.Equal("60%", ((Label)Host.Find(app.MainWindow.OSD.CurrentView, "VolumeLevel")).Text);
 			Key(app, MyKeycode.DpadCenter);
 			Assert.True(Stubs.TvDevice.Current.Mute);
-			Assert.Equal("Mute", ((Label)Find(app.MainWindow.OSD.CurrentView, "VolumeLevel")).Text);
+			Assert.Equal("Mute", ((Label)Host.Find(app.MainWindow.OSD.CurrentView, "VolumeLevel")).Text);
 			Key(app, MyKeycode.Escape);
 			Assert.Null(app.MainWindow.OSD.BottomPanel);
 			Assert.True(app.MainWindow.OSD.IsNoneOrSubtitles);
-			Assert.Null(Find(app.MainPage, "OSDToolbar"));
+			Assert.Null(Host.Find(app.MainPage, "OSDToolbar"));
 			Assert.False(app.MainWindow.OnKeyPress(new UICKeyEventArgs(MyKeycode.DpadRight, true)));
 		}
 
@@ -66,20 +59,20 @@ namespace PriroRel.Tests
 			ActionsManager._m.Execute(EAction.CallVolumeInc);
 			Host.Settle(app);
 			string[] all = { "TopButtonChannelContextMenu", "VodOsdToolbarTopButtonBackButton", "TopButtonRightDescription", "TopPanelVolumeView", "TopButtonLock" };
-			Assert.All(all, id => Assert.True(Find(app.MainPage, id).IsVisible));
+			Assert.All(all, id => Assert.True(Host.Find(app.MainPage, id).IsVisible));
 
 			Host.Resize(app, 525, 400);
 			Host.Settle(app);
-			Assert.Equal(350, Find(app.MainPage, "OSDToolbar").Width);
-			Assert.False(Find(app.MainPage, "TopButtonLock").IsVisible);
-			Assert.True(Find(app.MainPage, "TopPanelVolumeView").IsVisible);
+			Assert.Equal(350, Host.Find(app.MainPage, "OSDToolbar").Width);
+			Assert.False(Host.Find(app.MainPage, "TopButtonLock").IsVisible);
+			Assert.True(Host.Find(app.MainPage, "TopPanelVolumeView").IsVisible);
 
 			Host.Resize(app, 300, 200);
 			Host.Settle(app);
-			Assert.False(Find(app.MainPage, "TopPanelVolumeView").IsVisible);
-			Assert.False(Find(app.MainPage, "TopButtonLock").IsVisible);
-			Assert.True(Find(app.MainPage, "TopButtonRightDescription").IsVisible);
-			Assert.True(Find(app.MainPage, "TopButtonChannelContextMenu").IsVisible);
+			Assert.False(Host.Find(app.MainPage, "TopPanelVolumeView").IsVisible);
+			Assert.False(Host.Find(app.MainPage, "TopButtonLock").IsVisible);
+			Assert.True(Host.Find(app.MainPage, "TopButtonRightDescription").IsVisible);
+			Assert.True(Host.Find(app.MainPage, "TopButtonChannelContextMenu").IsVisible);
 		}
 
 		[Fact]
@@ -90,16 +83,16 @@ namespace PriroRel.Tests
 			App app = Host.Start(414, 300);
 			ActionsManager._m.Execute(EAction.CallVolumeInc);
 			Host.Settle(app);
-			Assert.Equal(276, Find(app.MainPage, "OSDToolbar").Width);
-			Assert.True(Find(app.MainPage, "TopButtonRightDescription").IsVisible);
-			Assert.False(Find(app.MainPage, "TopPanelVolumeView").IsVisible);
+			Assert.Equal(276, Host.Find(app.MainPage, "OSDToolbar").Width);
+			Assert.True(Host.Find(app.MainPage, "TopButtonRightDescription").IsVisible);
+			Assert.False(Host.Find(app.MainPage, "TopPanelVolumeView").IsVisible);
 			Key(app, MyKeycode.Escape);
 
 			app.MainWindow.VideoPanelManager.SetMode(UIC.AppWindows.EVideoPanelMode.LiveWhite);
 			ActionsManager._m.Execute(EAction.CallVolumeInc);
 			Host.Settle(app);
-			Assert.False(Find(app.MainPage, "TopButtonRightDescription").IsVisible);
-			Assert.True(Find(app.MainPage, "TopPanelVolumeView").IsVisible);
+			Assert.False(Host.Find(app.MainPage, "TopButtonRightDescription").IsVisible);
+			Assert.True(Host.Find(app.MainPage, "TopPanelVolumeView").IsVisible);
 		}
 
 		[Fact]
@@ -115,7 +108,7 @@ namespace PriroRel.Tests
 			Assert.Contains("110%", ((Label)app.MainWindow.OSD.CurrentView.LogicalChildren.OfType<Label>().First()).Text);
 			Key(app, MyKeycode.DpadCenter);
 			Assert.Equal(100, UIC.Actions.Items.ZoomIn.GetZoom());
-			((MyViews.ZoomCustomView)Find(app.MainWindow.OSD.CurrentView, "ZoomView")).Touch(0.5);
+			((MyViews.ZoomCustomView)Host.Find(app.MainWindow.OSD.CurrentView, "ZoomView")).Touch(0.5);
 			Host.Settle(app);
 			Assert.Equal(225, UIC.Actions.Items.ZoomIn.GetZoom());
 		}
