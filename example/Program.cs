@@ -52,6 +52,13 @@ namespace Example
 							break;
 						case "tap": Tap(app.MainPage, double.Parse(p[1], CultureInfo.InvariantCulture), double.Parse(p[2], CultureInfo.InvariantCulture)); break;
 						case "dump": Dump(app.MainPage, 0, 0, 0); break;
+						case "wait": System.Threading.Thread.Sleep(int.Parse(p[1])); break;
+						case "type":
+							if (app.MainWindow.FocusManager.Focused is Entry entry && entry.IsVisible)
+								entry.Text = line.Trim().Substring(4).Trim();
+							else
+								Console.WriteLine("error: no text box has the focus");
+							break;
 						default: Console.WriteLine("error: unknown command " + p[0]); break;
 					}
 				}
@@ -87,8 +94,35 @@ namespace Example
 				if (e is Label l2 && l2.TextColor != Color.Default) line += " fore=" + l2.TextColor.ToHex();
 				Console.WriteLine(line);
 			}
+			if (e is ListView lv)
+			{
+				// The platform's list draws its rows (group headers included) one under another.
+				double y = 0;
+				foreach (Cell cell in ListCells(lv))
+				{
+					if (!(cell is ViewCell vc))
+						continue;
+					double h = vc.View.Measure(lv.Width, double.PositiveInfinity).Request.Height;
+					vc.View.Layout(new Rectangle(0, y, lv.Width, h));
+					Dump(vc.View, depth + 1, x0, y0);
+					y += h;
+				}
+				return;
+			}
 			foreach (Element c in ((IElementController)e).LogicalChildren)
 				Dump(c, depth + 1, x0, y0);
+		}
+
+		static System.Collections.Generic.IEnumerable<Cell> ListCells(ListView lv)
+		{
+			ITemplatedItemsList<Cell> items = lv.TemplatedItems;
+			for (int i = 0; i < items.Count; i++)
+			{
+				yield return items[i];
+				if (lv.IsGroupingEnabled)
+					foreach (Cell c in items.GetGroup(i))
+						yield return c;
+			}
 		}
 
 		/// <summary>Delivers a touch to the innermost visible view at the point that takes taps.</summary>

@@ -67,7 +67,7 @@ namespace Stubs
 							UtcStart = start, UtcEnd = start.AddMinutes(int.Parse(p[3])), Title = string.Join(" ", p, 4, p.Length - 4)
 						});
 					}
-					else if (!d.LoadInfoRecord(p))
+					else if (!d.LoadInfoRecord(p) && !d.LoadSchedulerRecord(p))
 						throw new FormatException("unknown record " + p[0]);
 				}
 				catch (Exception e) when (!(e is FormatException && e.Message.StartsWith("line")))

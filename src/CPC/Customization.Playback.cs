@@ -8,6 +8,7 @@ namespace CPC.Customization
 			Other,
 			Android,
 			Win,
+			Browser,
 		}
 
 		public enum EScreenShotMode
@@ -17,6 +18,7 @@ namespace CPC.Customization
 
 		public static EPlatform CpcPlatform = EPlatform.Other;
 		public static bool IsWin32WindowsCpcPlatform => CpcPlatform == EPlatform.Win;
+		public static bool IsAnyWindowsCpcPlatform => CpcPlatform == EPlatform.Win;
 
 		/// <summary>Several channels play at once, each in its own framed video window.</summary>
 		public static bool bSupportMultiChannel2;

@@ -10,6 +10,12 @@ namespace CPC.Customization
 			/// <summary>The volume OSD centres its volume block.</summary>
 			VolumeDescriptionLeftAlign,
 		}
+
+		/// <summary>Parts of the program a build can leave out.</summary>
+		public enum EHideFlags
+		{
+			EpgGrid,
+		}
 	}
 
 	/// <summary>The current build's customization: defaults of its options.</summary>
@@ -18,6 +24,12 @@ namespace CPC.Customization
 		public static Manager Current = new Manager();
 
 		public Dictionary<BaseCustom.EBool, bool> BoolDefaults = new Dictionary<BaseCustom.EBool, bool>();
+		public HashSet<BaseCustom.EHideFlags> HideFlags = new HashSet<BaseCustom.EHideFlags>();
+
+		public bool IsHide(BaseCustom.EHideFlags flag)
+		{
+			return HideFlags.Contains(flag);
+		}
 
 		/// <summary>False for an option the build does not set.</summary>
 		public bool GetDefault_BoolValue(BaseCustom.EBool e)

@@ -9,12 +9,32 @@ namespace PriroRel.Code
 	public static class FtvPopupMenus
 	{
 		static Dictionary<View, GraphID> _VideoMenus = new Dictionary<View, GraphID>();
+		static Dictionary<View, ChList.Node> _GuideMenus = new Dictionary<View, ChList.Node>();
 
 		/// <summary>Where the platform opens context menus, the video's menu offers to stop its graph.</summary>
 		public static void SetVideoContextMenu(View v, GraphID graphID, AppWindow wnd)
 		{
 			if (CPC.Customization.GlobalUI.bPossibleContextMenu)
 				_VideoMenus[v] = graphID;
+		}
+
+		/// <summary>Where the platform opens context menus, the guide's menu offers to play the node's channel.</summary>
+		public static void SetGuideContextMenu(View v, bool bGrid, ChList.Node node, AppWindow wnd)
+		{
+			if (CPC.Customization.GlobalUI.bPossibleContextMenu && node != null)
+				_GuideMenus[v] = node;
+		}
+
+		/// <summary>The platform's secondary click on a guide with a menu.</summary>
+		public static void OpenGuideContextMenu(View v)
+		{
+			if (!_GuideMenus.TryGetValue(v, out ChList.Node node) || node.Channel == null)
+				return;
+			UIC.PlatformDepended.PlatformDialogs.ShowCustomListDlg(new List<string> { CPC.Loc.g.GetString("Play") }, -1, "", index =>
+			{
+				if (index == 0)
+					CPC.Engines.CurrentChannelStore.UI_SetChannelByNumber(node.Channel.m_ID.m_Number);
+			}, true);
 		}
 
 		public static void ResetVideoContextMenu(View v)

@@ -12,17 +12,34 @@ namespace PriroRel.FtvAppWindows
 		/// <summary>The channel number entry of the window.</summary>
 		public RcNumberTextBoxHelper RcNumberTextBox => _RcNumberTextBox ?? (_RcNumberTextBox = new RcNumberTextBoxHelper(this));
 
-		/// <summary>A key goes to the OSD panel, then to the focused button, then to the channel
-		/// number entry, then to the channel info.</summary>
+		/// <summary>A key goes to the OSD panel, then to the focused button or list, then to the channel
+		/// number entry, then to the side video panel (Back, Menu), then to the channel info.</summary>
 		public override bool OnKeyPress(UICKeyEventArgs args)
 		{
-			return base.OnKeyPress(args) || OnKeyPressForFocused(args) || RcNumberTextBox.OnKeyPress(args) || OnKeyPressChannelInfo(args);
+			return base.OnKeyPress(args) || OnKeyPressForFocused(args) || RcNumberTextBox.OnKeyPress(args) || OnKeyPressVideoPanel(args) || OnKeyPressChannelInfo(args);
+		}
+
+		/// <summary>Back and Menu on release go to the side video panel; Back it leaves closes it.</summary>
+		bool OnKeyPressVideoPanel(UICKeyEventArgs args)
+		{
+			UIC.BaseVideoPanel panel = VideoPanelManager.VideoPanel;
+			if (panel == null || (args.Key != MyKeycode.Back && args.Key != MyKeycode.Escape && args.Key != MyKeycode.Menu))
+				return false;
+			if (args.bIsDown)
+				return true;
+			if (args.Key == MyKeycode.Menu)
+				return panel.OnMenuButton(false);
+			if (!panel.OnBackPressed(UIC.AppWindows.EBackType.Standard, true))
+				IUIMainApi_Back(UIC.AppWindows.EBackType.Standard, UIC.LeftMenuPages.EMenuPanelDialogButton.Back);
+			return true;
 		}
 
 		/// <summary>The focused button takes the key; Left and Right move the focus to the
 		/// visible button beside it.</summary>
 		bool OnKeyPressForFocused(UICKeyEventArgs args)
 		{
+			if (FocusManager.Focused is MyListView list)
+				return list.OnKeyPress(args);
 			TextButtonView button = FocusManager.Focused as TextButtonView;
 			if (button == null || !(button.Parent is Layout<View> row))
 				return false;

@@ -126,6 +126,7 @@ namespace PriroRel.MainForm
                 var view = ((ICreateView)_VideoPanel).CreateView(_InstanceState);
 
                 parentPanel.Content = view;
+                _VideoPanel.AfterCreatePanel();
             }
 
             parentPanel.BatchCommit();

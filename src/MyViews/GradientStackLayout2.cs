@@ -68,10 +68,17 @@ namespace PriroRel.MyViews
 		public View Content
 		{
 			get { return _Stack.Children.Count > 0 ? _Stack.Children[0] : null; }
-			set { _Stack.Children.Clear(); if (value != null) _Stack.Children.Add(value); }
+			set
+			{
+				_Stack.Children.Clear();
+				if (value != null)
+					_Stack.Children.Add(value);
+				// A panel with content takes the room its place has; an empty one takes none.
+				_Root.VerticalOptions = value != null ? LayoutOptions.FillAndExpand : LayoutOptions.Fill;
+			}
 		}
 
-		public void ClearChilds() { _Stack.Children.Clear(); }
+		public void ClearChilds() { Content = null; }
 		public void BatchBegin() { _Root.BatchBegin(); }
 		public void BatchCommit() { _Root.BatchCommit(); }
 

@@ -12,6 +12,13 @@ namespace UIC.AppWindows
 	public enum EUICSimpleCommands
 	{
 		RightOptionsQuitForRCZero,
+		/// <summary>Focus to the side menu's tabs.</summary>
+		UP_TAB,
+		EPG_UPDATE,
+		EPG_SEARCH,
+		EPG_PLAY_CHANNEL,
+		/// <summary>The guide's marker goes to the event running now.</summary>
+		EPG_MARKER,
 	}
 
 	public abstract partial class AppWindow

@@ -86,5 +86,13 @@ namespace CPC.PlatformDepended
 
 // Namespaces that the files name and whose members live in parts not in this build yet.
 namespace CPC.Dvb { }
-namespace PriroRel.UIEpg { }
-namespace PriroRel.MainForm.LeftCaption.Elements { }
+namespace CPC.Code.FormatData { }
+namespace CPC.Runtime.Accessories.AppServices.Logging { }
+namespace CPC.ChList { }
+namespace CPC.PlatformDepended.Fonts { }
+namespace ProgLang { }
+namespace UIC.App { }
+namespace UIC.EpgPanels { }
+namespace UIC.EpgSearch { }
+namespace UIC.Translations { }
+namespace UIC.UIElemetModels.MyBundles { }

@@ -28,6 +28,17 @@ namespace UIC.AppWindows
 	/// <summary>Parameters a side panel or menu page is opened with.</summary>
 	public class MenuPanelInitParams
 	{
+		public EMenuMode _MenuMode;
+		public CPC.Engines.SetChannelParams _SetChannelParams;
+
+		public MenuPanelInitParams()
+		{
+		}
+
+		public MenuPanelInitParams(EMenuMode mode)
+		{
+			_MenuMode = mode;
+		}
 	}
 }
 
@@ -49,6 +60,27 @@ namespace UIC
 		protected BaseVideoPanel(AppWindow wnd)
 		{
 			OwnerAppWindow = wnd;
+		}
+
+		/// <summary>Called once the panel's view is in place.</summary>
+		public virtual void AfterCreatePanel()
+		{
+		}
+
+		/// <summary>False when the panel leaves Back to the window.</summary>
+		public virtual bool OnBackPressed(EBackType bt, bool isHardwareKey)
+		{
+			return false;
+		}
+
+		public virtual bool OnMenuButton(bool fromBindedKey)
+		{
+			return false;
+		}
+
+		public virtual bool SendSimpleCommand(EUICSimpleCommands cmd)
+		{
+			return false;
 		}
 
 		public virtual void OnBeforeDestroyView()

@@ -1,4 +1,5 @@
 using CPC.PlatformDepended;
+using FrameworkConverter;
 using CPC.Runtime.Accessories.AppServices.Logging;
 using EPG;
 using NoPCL;

@@ -17,6 +17,7 @@ using PriroRel.MainForm.LeftCaption.Elements;
 using PriroRel.UIElements;
 using EPG.Data;
 using CPC.PlatformDepended.Fonts;
+using FrameworkConverter;
 using Xamarin.Forms;
 
 namespace PriroRel.UIEpg

@@ -23,6 +23,8 @@ namespace UIC.UIElemetModels.TopButtons
 	public partial class TopButtonsParams
 	{
 		public AppWindow OwnerAppWindow;
+		public int _LocalToolBarButtonSize = Dimentions.ToolBarButtonSize;
+		public int _LocalToolBarButtonDiv = Dimentions.ToolBarButtonDiv;
 
 		public TopButtonsParams(object owner, bool bSmall, AppWindow wnd)
 		{
