@@ -51,7 +51,7 @@ namespace Example
 								Console.WriteLine("error: nothing runs action " + p[1]);
 							break;
 						case "tap": Tap(app.MainPage, double.Parse(p[1], CultureInfo.InvariantCulture), double.Parse(p[2], CultureInfo.InvariantCulture)); break;
-						case "dump": Dump(app.MainPage, 0, 0, 0); break;
+						case "dump": focused = app.MainWindow.FocusManager.Focused; Dump(app.MainPage, 0, 0, 0); break;
 						case "wait": System.Threading.Thread.Sleep(int.Parse(p[1])); break;
 						case "type":
 							if (app.MainWindow.FocusManager.Focused is Entry entry && entry.IsVisible)
@@ -75,6 +75,8 @@ namespace Example
 			return 0;
 		}
 
+		static View focused;
+
 		static void Dump(Element e, int depth, double x0, double y0)
 		{
 			if (e is VisualElement ve)
@@ -92,6 +94,7 @@ namespace Example
 				if (ve.BackgroundColor != Color.Default) line += " back=" + ve.BackgroundColor.ToHex();
 				if (e is BoxView bv && bv.Color != Color.Default) line += " color=" + bv.Color.ToHex();
 				if (e is Label l2 && l2.TextColor != Color.Default) line += " fore=" + l2.TextColor.ToHex();
+				if (e == focused) line += " focused";
 				Console.WriteLine(line);
 			}
 			if (e is ListView lv)
