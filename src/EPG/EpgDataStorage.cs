@@ -45,12 +45,18 @@ namespace EPG.Data
 		public event EpgDataChangedEventHandler ActiveTelecastChanged;
 
 		readonly Dictionary<int, EpgChannel> _Channels = new Dictionary<int, EpgChannel>();
+		Stubs.TvDevice _Device;
 
 		/// <summary>The channel's guide, or null when the channel has no events.</summary>
 		public EpgChannel FindGlobal(ChannelID id)
 		{
 			lock (_Channels)
 			{
+				if (_Device != Stubs.TvDevice.Current)
+				{
+					_Channels.Clear();
+					_Device = Stubs.TvDevice.Current;
+				}
 				if (_Channels.TryGetValue(id.m_Number, out EpgChannel ec))
 					return ec;
 				Stubs.TvDevice.DeviceChannel dc = Stubs.TvDevice.Current.Channels.Find(c => c.Number == id.m_Number);

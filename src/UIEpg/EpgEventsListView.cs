@@ -129,7 +129,7 @@ namespace PriroRel.UIEpg
 					if (events.Events.Count > 0)
 					{
 						DateTime now = DateTime.UtcNow;
-						DateTime day = events.Events[0].UtcEndTime.ToLocalTime().Date;
+						DateTime day = events.Events[0].UtcTime.ToLocalTime().Date;
 
 						BaseDaysGroupedListView.EpgEventDayModel dayModel = new BaseDaysGroupedListView.EpgEventDayModel(day);
 						groups.Add(dayModel);
