@@ -105,6 +105,7 @@ namespace Example
 				{
 					if (!(cell is ViewCell vc))
 						continue;
+					Stubs.PlatformHost.Enable(vc.View);
 					double h = vc.View.Measure(lv.Width, double.PositiveInfinity).Request.Height;
 					vc.View.Layout(new Rectangle(0, y, lv.Width, h));
 					Dump(vc.View, depth + 1, x0, y0);

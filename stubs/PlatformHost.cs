@@ -35,7 +35,7 @@ namespace Stubs
 			page.DescendantAdded += (s, e) => Enable(e.Element);
 		}
 
-		static void Enable(Element e)
+		public static void Enable(Element e)
 		{
 			if (e is VisualElement ve)
 				_PlatformEnabled.SetValue(ve, true);
