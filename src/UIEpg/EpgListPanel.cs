@@ -133,6 +133,7 @@ namespace PriroRel.UIEpg
 
 		public override void OnBeforeDestroyView()
 		{
+			_bDestroed = true;
 			_EpgListModel.OnBeforeDestroy();
 
 			BaseEpgOnDestroy();

@@ -106,6 +106,15 @@ namespace PriroRel.Tests
 			Assert.IsType<EpgListPanel>(app.MainWindow.VideoPanelManager.VideoPanel);
 			Key(app, MyKeycode.Back);
 			Assert.Null(app.MainWindow.VideoPanelManager.VideoPanel);
+
+			// Closed before it fills, the guide leaves its list alone.
+			ActionsManager._m.Execute(EAction.SwitchToGuide);
+			list = (MyListView)Host.Find(app.MainPage, nameof(MyListView));
+			Key(app, MyKeycode.Back);
+			Assert.Null(app.MainWindow.VideoPanelManager.VideoPanel);
+			System.Threading.Thread.Sleep(700);
+			Host.Settle(app);
+			Assert.Null(list.ItemsSource);
 		}
 
 		[Fact]

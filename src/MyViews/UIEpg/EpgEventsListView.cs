@@ -200,6 +200,8 @@ namespace PriroRel.MyViews.UIEpg
         /// </summary>
         public void UpdateShowDescription2(bool isNeedDescription)
         {
+            EpgEventItemModel.g_bNeedDescription = isNeedDescription;
+            _BaseDaysGroupedListView._ListView.HasUnevenRows = isNeedDescription;
             EpgEventItemCell.OwnerAppWindow = _Model.OwnerAppWindow;
             _ListView.ItemTemplate = new DataTemplate(typeof(EpgEventItemCell));
         }

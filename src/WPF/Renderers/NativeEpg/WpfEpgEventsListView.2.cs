@@ -336,6 +336,7 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 
 			this._oldSelectedIndex = -1;
 
+			this.BeginInit();
 			// Any events mode other than eGood shows the empty-list template.
 			this.SetItemTemplateType( this._EpgListModel.EventsMode != EEpgEventsMode.eGood );
 				this.ItemsSource = this._ItemsList;
