@@ -7,7 +7,7 @@ namespace CPC.Customization
 	{
 		public enum EBool
 		{
-			/// <summary>The volume OSD centres its volume block.</summary>
+			/// <summary>The volume OSD keeps its volume block at the left, not centred.</summary>
 			VolumeDescriptionLeftAlign,
 		}
 

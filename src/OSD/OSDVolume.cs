@@ -38,8 +38,8 @@ namespace PriroRel.OSD
             _VolumeHelper = new PriroRel.OSD.ChannelInfo.VolumeControlHelper(OwnerAppWindow, _VolemeLayout);
             _MainLayout.Children.Add(_VolemeLayout);
 
-            // This option centers the volume block; otherwise it stays at the start of the row.
-            if (Manager.Current.GetDefault_BoolValue(BaseCustom.EBool.VolumeDescriptionLeftAlign))
+            // The volume block is centered unless this option keeps it at the start of the row.
+            if (!Manager.Current.GetDefault_BoolValue(BaseCustom.EBool.VolumeDescriptionLeftAlign))
                 _VolemeLayout.HorizontalOptions = LayoutOptions.CenterAndExpand;
 
             return _MainLayout;

@@ -24,6 +24,8 @@ namespace PriroRel.Tests
 			Assert.IsType<OSD.OSDVolume>(app.MainWindow.OSD.BottomPanel);
 			Assert.IsType<OSD.OSDToolbar>(app.MainWindow.OSD.TopPanel);
 			Assert.Equal(55, Stubs.TvDevice.Current.Volume);
+			// Unless the build keeps it at the left, the volume block stands centred.
+			Assert.Equal(LayoutAlignment.Center, ((View)Host.Find(app.MainWindow.OSD.CurrentView, "VolumeLevel").Parent).HorizontalOptions.Alignment);
 			Key(app, MyKeycode.DpadRight);
 			Key(app, MyKeycode.DpadRight);
 			Key(app, MyKeycode.DpadLeft);
