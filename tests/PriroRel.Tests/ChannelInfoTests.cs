@@ -64,6 +64,15 @@ namespace PriroRel.Tests
 			Press(app, MyKeycode.KEY_1);
 			Assert.False(v._TryAgainButton.IsVisible);
 			Assert.Equal("1920x1080", v._ChFormatOrErrorText.Text);
+
+			// An error that clears while the channel stays gives the line back to the channel's format.
+			v = Press(app, MyKeycode.KEY_3);
+			Stubs.TvDevice.Current.Errors.Remove(3);
+			CPC.Engines.GraphStatus.RaisePlaybackStatusChanged();
+			Host.Settle(app);
+			Assert.False(v._TryAgainButton.IsVisible);
+			Assert.Equal("720x576", v._ChFormatOrErrorText.Text);
+			Assert.Equal(ProgSharedRes.MyColors.MainColor, v._ChFormatOrErrorText.TextColor);
 		}
 
 		[Fact]

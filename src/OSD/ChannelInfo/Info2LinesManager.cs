@@ -173,6 +173,7 @@ namespace PriroRel.OSD.ChannelInfo
 			else
 			{
 				SetNetworkStateText(_LastNetworkStateText);
+				SetChannelFormatText(_LastChannelFormatText);
 			}
 		}
 
