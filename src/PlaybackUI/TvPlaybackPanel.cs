@@ -411,7 +411,7 @@ namespace PriroRel.PlaybackUI
 			{
 				if ((View)formsView == _VideoView)
 				{
-					_RootLayout.Children.Remove(_VideoView);
+					_PlaybackViewPlace.Children.Remove(_VideoView);
 					_VideoView = null;
 				}
 			}
@@ -461,7 +461,7 @@ namespace PriroRel.PlaybackUI
 
 			if (_VideoView != null)
 			{
-				_RootLayout.Children.Remove(_VideoView);
+				_PlaybackViewPlace.Children.Remove(_VideoView);
 				_SurfaceView2.DestoryOldSurface(false);
 				_VideoView = null;
 			}
@@ -696,7 +696,7 @@ namespace PriroRel.PlaybackUI
 						CPC.Engines.Log.WriteLine("sur: ManualUpdateLayout width=0");
 						BaseEngine.MyLayoutInterfaceLayoutParams l = new BaseEngine.MyLayoutInterfaceLayoutParams();
 						l.WidthPx = l.HeightPx = 0;
-						l.bNeedToForegroundInWPF = _Index >= 0;
+						l.bNeedToForegroundInWPF = _Index > 0;
 
 						// With no known video size the surface is still laid out, at 1x1 pixels.
 						// The zero assignment above is overwritten here.

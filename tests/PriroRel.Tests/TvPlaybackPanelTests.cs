@@ -81,5 +81,28 @@ namespace PriroRel.Tests
 				GlobalCPC.bSupportMultiChannel2 = false;
 			}
 		}
+
+		[Fact]
+		public void EngineReconnectReplacesTheSurfaceAndItsRemovalLeavesNone()
+		{
+			GlobalCPC.bSupportMultiChannel2 = true;
+			try
+			{
+				App app = Host.Start(1280, 720, "channel 1 DVB 1920x1080 100 - One");
+				TvPlaybackPanel pip = new TvPlaybackPanel(app.MainWindow);
+				pip.Create(new BaseEngine.GraphID { Index = 1 }, 1);
+				Grid place = (Grid)Host.Find(((Grid)Host.Find(app.MainPage, "RootLayout")).Children.OfType<FrameworkConverter.FrameBorder>().Last(), "pv");
+				View first = Assert.Single(place.Children);
+				pip.IVideoPanelOfPlayer_OnPlayerEngineConnect(BaseEngine.EVideoPanelOfPlayerType.Default, null);
+				View surface = Assert.Single(place.Children);
+				Assert.NotSame(first, surface);
+				pip.IVideoPanelOfPlayer_OnPlayerEngineDisconnect_RemoveView(surface);
+				Assert.Empty(place.Children);
+			}
+			finally
+			{
+				GlobalCPC.bSupportMultiChannel2 = false;
+			}
+		}
 	}
 }
