@@ -7,7 +7,7 @@ using Xunit;
 
 namespace PriroRel.Tests
 {
-	public class TvPlaybackPanelTests
+	public class TvPlaybackPanelTests : System.IDisposable
 	{
 		static Rectangle Picture(App app)
 		{
@@ -54,55 +54,51 @@ namespace PriroRel.Tests
 			Assert.Equal(720, r.Width);
 		}
 
+		public void Dispose()
+		{
+			GlobalCPC.bSupportMultiChannel2 = false;
+		}
+
+		/// <summary>Starts with more than one graph allowed and opens the picture-in-picture panel of graph 1.</summary>
+		static TvPlaybackPanel StartWithPip(string channel, out App app)
+		{
+			GlobalCPC.bSupportMultiChannel2 = true;
+			app = Host.Start(1280, 720, channel);
+			TvPlaybackPanel pip = new TvPlaybackPanel(app.MainWindow);
+			pip.Create(new BaseEngine.GraphID { Index = 1 }, 1);
+			return pip;
+		}
+
+		static FrameworkConverter.FrameBorder PipFrame(App app) => ((Grid)Host.Find(app.MainPage, "RootLayout")).Children.OfType<FrameworkConverter.FrameBorder>().Last();
+
 		[Fact]
 		public void PipWindowTakesClicksInsideItsFrameOnly()
 		{
-			GlobalCPC.bSupportMultiChannel2 = true;
-			try
-			{
-				App app = Host.Start(1280, 720, "channel 1 DVB 1920x1080 100 rec One");
-				TvPlaybackPanel pip = new TvPlaybackPanel(app.MainWindow);
-				BaseEngine.GraphID graph = new BaseEngine.GraphID { Index = 1 };
-				pip.Create(graph, 1);
-				Host.Settle(app);
-				// A quarter of the window wide at the video area's top right corner, red while recording.
-				var frame = ((Grid)Host.Find(app.MainPage, "RootLayout")).Children.OfType<FrameworkConverter.FrameBorder>().Last();
-				Assert.Equal(1280, frame.Bounds.Right);
-				Assert.Equal(0, frame.Bounds.Top);
-				Assert.InRange(frame.Width, 320, 322);
-				Assert.Equal(ProgSharedRes.MyColors.Red, frame.BorderColor);
-				Assert.False(pip.TryPipWindowClick(500, 300, false));
-				Assert.True(pip.TryPipWindowClick(1100, 90, false));
-				Host.Settle(app);
-				Assert.Equal(1, CPC.Engines.ProgEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi.SelectedGraph.Index);
-			}
-			finally
-			{
-				GlobalCPC.bSupportMultiChannel2 = false;
-			}
+			TvPlaybackPanel pip = StartWithPip("channel 1 DVB 1920x1080 100 rec One", out App app);
+			Host.Settle(app);
+			// A quarter of the window wide at the video area's top right corner, red while recording.
+			var frame = PipFrame(app);
+			Assert.Equal(1280, frame.Bounds.Right);
+			Assert.Equal(0, frame.Bounds.Top);
+			Assert.InRange(frame.Width, 320, 322);
+			Assert.Equal(ProgSharedRes.MyColors.Red, frame.BorderColor);
+			Assert.False(pip.TryPipWindowClick(500, 300, false));
+			Assert.True(pip.TryPipWindowClick(1100, 90, false));
+			Host.Settle(app);
+			Assert.Equal(1, CPC.Engines.ProgEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi.SelectedGraph.Index);
 		}
 
 		[Fact]
 		public void EngineReconnectReplacesTheSurfaceAndItsRemovalLeavesNone()
 		{
-			GlobalCPC.bSupportMultiChannel2 = true;
-			try
-			{
-				App app = Host.Start(1280, 720, "channel 1 DVB 1920x1080 100 - One");
-				TvPlaybackPanel pip = new TvPlaybackPanel(app.MainWindow);
-				pip.Create(new BaseEngine.GraphID { Index = 1 }, 1);
-				Grid place = (Grid)Host.Find(((Grid)Host.Find(app.MainPage, "RootLayout")).Children.OfType<FrameworkConverter.FrameBorder>().Last(), "pv");
-				View first = Assert.Single(place.Children);
-				pip.IVideoPanelOfPlayer_OnPlayerEngineConnect(BaseEngine.EVideoPanelOfPlayerType.Default, null);
-				View surface = Assert.Single(place.Children);
-				Assert.NotSame(first, surface);
-				pip.IVideoPanelOfPlayer_OnPlayerEngineDisconnect_RemoveView(surface);
-				Assert.Empty(place.Children);
-			}
-			finally
-			{
-				GlobalCPC.bSupportMultiChannel2 = false;
-			}
+			TvPlaybackPanel pip = StartWithPip("channel 1 DVB 1920x1080 100 - One", out App app);
+			Grid place = (Grid)Host.Find(PipFrame(app), "pv");
+			View first = Assert.Single(place.Children);
+			pip.IVideoPanelOfPlayer_OnPlayerEngineConnect(BaseEngine.EVideoPanelOfPlayerType.Default, null);
+			View surface = Assert.Single(place.Children);
+			Assert.NotSame(first, surface);
+			pip.IVideoPanelOfPlayer_OnPlayerEngineDisconnect_RemoveView(surface);
+			Assert.Empty(place.Children);
 		}
 	}
 }
