@@ -1,14 +1,15 @@
 /*
- * Provides the item model for one guide event and a placeholder model for an empty list.
- * WpfEpgEventItemModel turns one event into bindable values: padding, font sizes, height limits
- * for the caption and description, a day header in local time, and a right-hand marker colour
- * chosen from reminder, recording and archive state. Its two Update overrides raise change
- * notifications so that WPF re-reads the brushes, which are rebuilt on each read. EmptyListModel
- * supplies a localized caption, a font size and a shared colour for a placeholder row.
+ * Shows one channel's guide events as a WPF ListView over the EpgListModel's item list. It also
+ * acts as that list's item factory, so every event becomes a WpfEpgEventItemModel. The current
+ * item index is kept in _oldSelectedIndex, separate from WPF's SelectedIndex, which this view's
+ * own focus and key code sets only while the list has focus. The key helper reads that index, and
+ * when it moves, the backgrounds of the old and new rows are refreshed. Only the OK key is handled
+ * here: key-down starts long-press timing, and key-up clicks the current event. Left clicks select
+ * and click an event, while right clicks only select it.
  */
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using Xamarin.Forms;
 using Native = System.Windows;
 using SWin = System.Windows;
@@ -34,208 +35,365 @@ using UIC.Actions;
 using System.Windows.Media;
 using UIC.UIElementModels.LongList;
 using PriroRel.WPF.Code;
+using PriroRel.WPF.Renderers.Helpers;
+using System.Windows.Input;
 
 namespace PriroRel.WPF.Renderers.NativeEpg
 {
-    class WpfEpgEventItemModel : EpgEventItemModel
+	class WpfEpgEventsListView : System.Windows.Controls.ListView, IEpgEventListView, UIC.UIElementModels.BaseListKeyImp.IBaseListKeyImpOwner, EpgListItemModelsList.IItemFactory
 	{
+		internal NativeEpgEventsListView _View;
 
-		public static int g_Debug = 0;
-		/// <summary>
-		/// Sets the line limit used by both max-height properties, which multiply it by font size
-		/// and line spacing.
-		/// </summary>
-		public static int g_CurrentMaxLines = 2;
-		public string Day
-		{
-			get
-			{
-				++g_Debug;
-				// Event times are stored in UTC, so each one is converted to local time before
-				// formatting; this keeps the day header in step with the viewer's clock.
-				DateTime d = this._Event.UtcTimeAsDT;
-				d = d.ToLocalTime();
-				return d.ToLongDateString();
-			}
-		}
+
+		EpgListItemModelsList _ItemsList;
+
+		EpgListModel _EpgListModel;
+		bool _LastItemIsEmpty;
+		LongTouchDurationDetector _LongTouchDetector = new LongTouchDurationDetector();
+		LongKeyPressDetector3 _LongPressDetector = new LongKeyPressDetector3();
 
 		/// <summary>
-		/// The names passed here must match the property names below exactly, or the bindings will
-		/// not refresh.
+		/// Holds the current item index; unlike SelectedIndex it survives loss of focus, and -1
+		/// means there is none.
 		/// </summary>
-		public override void UpdateRightMarkColor()
+		int _oldSelectedIndex = -1;
+
+		public WpfEpgEventsListView( NativeEpgEventsListView v )
 		{
-			this.OnPropertyChanged( "RightMarkColor" );
-		}
-		public override void UpdateBackgroundColor()
-		{
-			this.OnPropertyChanged( "Background" );
+
+			this._View = v;
+
+			this._EpgListModel = _View._FormsView._Model;
+
+			this._ItemsList = this._EpgListModel.ItemsList;
+			// Registering as the factory makes the item list create its rows through CreateItem.
+			this._ItemsList.ItemFactory = this;
+
+            this.ItemTemplate = (Native.DataTemplate)Native.Application.Current.Resources["CellTemplate"];
+
+			this.Style = (Native::Style)System.Windows.Application.Current.Resources["ChannelListListViewTemplate"];
+
+			var c = this.GroupStyle;
+			this.PreviewMouseDown += WpfChannelListView_MouseDown;
+            this.PreviewMouseUp += WpfChannelListView_PreviewMouseUp;
+            this.PreviewKeyDown += WpfChannelListView_PreviewKeyDown;
+			this.PreviewKeyUp += WpfChannelListView_PreviewKeyUp;
+			this.SelectionMode = Native.Controls.SelectionMode.Single;
+			this.Focusable = true;
+
+			// This brush is static, so it is shared by every event row and reset each time a view
+			// is built.
+			WpfEpgEventItemModel._MainColor = new System.Windows.Media.SolidColorBrush( ProgSharedRes.MyColors.MainColor.ToMediaColor() );
+
+			this.MaxHeight = UIC.AppWindows.AppWindowsManager.MainWindow.DisplayState.ScreenHeightDip;
+
+			// The context menu is bound to the channel that is current at construction time.
+			PriroRel.Code.FtvPopupMenus.SetGuideContextMenu(this, false, this._EpgListModel.OwnerAppWindow.UIChListState.CurrentNode, this._EpgListModel.OwnerAppWindow);
+
 		}
 
-		public Native::Thickness ItemPadding
+		private void WpfChannelListView_PreviewKeyUp( object sender, Native.Input.KeyEventArgs e )
 		{
-			get
-			{
-				// The left side and the top and bottom use the list's border sizes, and the right
-				// side is 0.
-				return new Native.Thickness( UIC.Dimentions.LeftRightBorder, UIC.Dimentions.ChannelsItemsBorderDip, 0, UIC.Dimentions.ChannelsItemsBorderDip );
-			}
-		}
+			MyKeycode kc = e.ToCPC();
 
-		public double RightMarkWidth
-		{
-			get
+			// The OK key is marked handled even when there is no valid current item, so it never
+			// reaches the ListView.
+			if( MyKeycodes.IsOKKey( kc ) )
 			{
-				// The marker is never wider than 8: a border of 12 gives 8, and a border of 5
-				// gives 5.
-				return Math.Min( UIC.Dimentions.LeftRightBorder, 8 );
-			}
-		}
-		public SWin::Media.Brush RightMarkColor
-		{
-			get
-			{
-                // A reminder takes priority over a recording, and a recording over archive. With
-                // no intervals, only the archive check runs. The result is Transparent when none
-                // of these applies.
-                SchedulerTimeIntervals Intervals  = this._ListModel.ItemsList.RecordIntervals;
-                if (Intervals != null)
-                {
-                    if (Intervals.IsReminderTask(this._Event))
-                    {
-                        return new SWin::Media.SolidColorBrush(ProgSharedRes.MyColors.epg_list_reminder_mark_color.ToMediaColor());
-                    }
-                    if (Intervals.IsRecordTask(this._Event))
-                    {
-                        return new SWin::Media.SolidColorBrush(ProgSharedRes.MyColors.epg_list_record_mark_color.ToMediaColor());
-                    }
-                }
-
-                if( this._ListModel.IsArchive( this.EpgChannel.OrigenalChannel, this._Event ) )
+				int FIndex = IBaseListKeyImpOwner_GetCurrentItemIndex();
+				if ( FIndex >= 0 && FIndex < _ItemsList.Count )
 				{
-                    return new SWin::Media.SolidColorBrush(ProgSharedRes.MyColors.epg_archive_mark_color.ToMediaColor());
-
+					var FItem = _ItemsList[FIndex];
+					// The detector compares this with the OnDown call from the key-down handler.
+					if( _LongPressDetector.OnUp( kc ) == LongKeyPressDetector3.EUpResult.eLongpress ) //if LongPress is false, then it had been ShortPress.
+					{
+						_View.Model.Click( FItem, UIC.UIElementModels.List.EClickSource.eKeyClickAfterLongPress );
+					}
+					else
+					{
+						_View.Model.Click( FItem, UIC.UIElementModels.List.EClickSource.eKeyClick );
+					}
 				}
-				return SWin::Media.Brushes.Transparent;
+				e.Handled = true;
+				return;
 			}
+
+			// Other keys pass on to the ListView's own handling.
+			e.Handled = false;
+
 		}
 
-		public double FontSize
+		private void WpfChannelListView_PreviewKeyDown( object sender, Native.Input.KeyEventArgs e )
 		{
-			get
+			MyKeycode kc = e.ToCPC();
+
+			if( MyKeycodes.IsOKKey( kc ) )
 			{
-				return UIC.Dimentions.Font_Large;
+				// Only OK presses are timed.
+				_LongPressDetector.OnDown( kc );
+				e.Handled = true;
+				return;
 			}
-		}
-		public double CaptionMaxHeight
-		{
-			get
-			{
-				// For example, 2 lines × font 20 × line spacing 1.25 gives a height cap of 50.
-				return g_CurrentMaxLines * this.FontSize * App.g_UiWindow.FontFamily.LineSpacing;
-			}
-		}
-		public static SWin::Media.Brush _MainColor;
-		public SWin::Media.Brush MainColor
-		{
-			get
-			{
-				return _MainColor;
-			}
+			e.Handled = false;
 		}
 
-		public Native::Visibility DescriptionVisibility
+		private int GetClickItemIndex( object OriginalSource )
 		{
-			get
+			Native::FrameworkElement elem = (Native::FrameworkElement)OriginalSource;
+			System.Windows.Controls.ListViewItem item = (System.Windows.Controls.ListViewItem)this.ItemContainerGenerator.ContainerFromItem( elem.DataContext );
+			if( item != null )
 			{
-				// Collapsed is used instead of Hidden, so a hidden description takes no layout
-				// space.
-				if( !this.DescrVisible )
+				Object obj = item.DataContext;
+				if( !( obj is PriroRel.WPF.Renderers.NativeChannelList.EmptyListModel ) )
 				{
-					return Native::Visibility.Collapsed;
+					int i = this.Items.IndexOf( obj );
+					return i;
 				}
-				return Native::Visibility.Visible;
 			}
+			return -1;
 		}
 
-		public double DescriptionFontSize
+		private void WpfChannelListView_PreviewMouseUp( object sender, Native::Input.MouseButtonEventArgs e )
 		{
-			get
+			if( e.ChangedButton == Native::Input.MouseButton.Left )
 			{
-				return UIC.Dimentions.Font_Small;
+				int i = GetClickItemIndex( e.OriginalSource );
+				if (i >= 0)
+				{
+					// This moves the current index and refreshes the backgrounds; SetCurrentEvent
+					// then writes SelectedIndex whether or not the list has focus.
+					SetFocusedIndexValue( i, true );
+					var item = _ItemsList[i];
+					( ( WpfEpgEventsListView )this._View.Renderer ).SetCurrentEvent( i );
+					this._View.Model.Click( item, ( _LongTouchDetector.OnUp() ) ? EClickSource.eMouseLongClick : EClickSource.eMouseClick );
+				}
+				// The event is left unhandled so the ListView's default mouse processing still
+				// runs.
+				e.Handled = false;
 			}
 		}
-		/// <summary>
-		/// Created once when the type is first used, and shared by every event row.
-		/// </summary>
-		private static SWin::Media.Brush _DescriptionColor = new SWin::Media.SolidColorBrush( ProgSharedRes.MyColors.SecondColor.ToMediaColor() );
 
-        public SWin::Media.Brush DescriptionColor
+		private void WpfChannelListView_MouseDown( object sender, Native.Input.MouseButtonEventArgs e )
 		{
-			get
+
+			if( e.ChangedButton == Native.Input.MouseButton.Right )
 			{
-				return _DescriptionColor;
+				int i = GetClickItemIndex( e.OriginalSource );
+				if ( i >= 0 )
+				{
+					// A right press selects the row but never clicks it.
+					this.SetFocusedIndexValue( i, true );
+					var item =_ItemsList[i];
+				}
 			}
+			else if( e.ChangedButton == Native::Input.MouseButton.Left )
+			{
+				this._LongTouchDetector.OnDown();
+			}
+			e.Handled = false;
 		}
 
-		public SWin::Media.Brush Background
+		public void OnDestroy() { }
+
+		public void AfterFormsRendererInit( RendererNavigationHelper helper )
 		{
-			get
-			{
-				// A new brush is built on each read; UpdateBackgroundColor's "Background"
-				// notification triggers the re-read.
-				return new SWin::Media.SolidColorBrush( this.BackgroundColor.ToMediaColor() );
-			}
 		}
 
-		public double DescriptionMaxHeight
-		{
-			get
-			{
-				return g_CurrentMaxLines * this.DescriptionFontSize * App.g_UiWindow.FontFamily.LineSpacing;
-			}
-		}
-
-        public WpfEpgEventItemModel(EpgEventItemModelParams p, EpgEvent ev)
-            : base(p, ev)
+        public void MyOnFocusChanged(bool hasFocus)
         {
-            // The properties above read the list model for record intervals and the archive check.
-            // The caption text uses the storage's default language.
-            this._ListModel = p.ListModel;
-            this._Event = ev;
-            this._EventText = ev.GetDefaultEpgText(EPG.EpgInstance.MainStorage.MainBaseDefaultLanguage);
-        }
-    }
-
-
-
-	public class EmptyListModel
-	{
-		public string Caption
-		{
-			get
+			try
 			{
-                // The text is looked up again on every read, so it follows the current
-                // localization.
-                return CPC.Loc.g.GetString("No channels");
-            }
-		}
-		public double FontSize
-		{
-			get
+				if( hasFocus )
+				{
+					// Focus is taken first. _oldSelectedIndex is kept here, unlike in the channel
+					// list, because it is the current-item index.
+					this.Focus();
+					if( this._oldSelectedIndex >= 0 && this.SelectedIndex < 0 )
+					{
+						this.SelectedIndex = this._oldSelectedIndex;
+					}
+				}
+				else
+				{
+					// On focus loss only the WPF selection is cleared; the current index stays.
+					this.SelectedIndex = -1;
+				}
+			}
+			catch( Exception )
 			{
-				return Dimentions.Font_Large;
 			}
 		}
-		private static SWin::Media.Brush _MainColor = new SWin::Media.SolidColorBrush(ProgSharedRes.MyColors.SecondColor.FormsColor2WPF() );
-		public SWin::Media.Brush MainColor
+
+		public void AfterCreate() {
+
+		}
+		#region IBaseListKeyImpOwner
+
+		public void IBaseListKeyImpOwner_SelectItem( int index, EEnsureVisibleMode evm )
 		{
-			get
+			SetFocusedIndexValue( index, false );
+
+			EnsureVisible( index );
+
+		}
+
+		public bool IBaseListKeyImpOwner_IsEnabled( int index )
+		{
+			return true;
+		}
+
+		public bool IBaseListKeyImpOwner_IsBackButtonEnabled()
+		{
+			return true;
+		}
+
+		public void IBaseListKeyImpOwner_ToBackButton()
+		{
+
+		}
+
+		public int IBaseListKeyImpOwner_GetItemCount()
+		{
+			return _ItemsList.Count;
+		}
+
+		public void SetCurrentEvent( int index )
+		{
+			// Sets both indexes without a range check or a focus test.
+			this.SelectedIndex = _oldSelectedIndex = index;
+
+		}
+		public int IBaseListKeyImpOwner_GetCurrentItemIndex()
+		{
+			// The key helper reads the stored index rather than SelectedIndex, so navigation still
+			// works while SelectedIndex is -1.
+			return _oldSelectedIndex;
+		}
+
+		public int IBaseListKeyImpOwner_GetPageUpDownCount()
+		{
+			return 10;
+		}
+		#endregion
+
+		public void EnsureVisible( int index )
+		{
+			if( index >= 0 )
 			{
-				return _MainColor;
+				this.ScrollIntoView( this.Items[index] );
 			}
+		}
+
+		public void RequestFocus()
+		{
+			( ( PriroRel.FtvAppWindows.AppWindowForms ) UIC.AppWindows.AppWindowsManager.CurrentWindow ).FocusManager.DoRequestFocus( this._View );
+		}
+
+		public void SetFocusedIndexValue( int index, bool withUpdate )
+		{
+			if ( index >= 0 && this.Items.Count > index)
+			{
+				int PrevFocused = this._oldSelectedIndex;
+				this._oldSelectedIndex = index;
+
+				// The highlight appears only while the list is focused; the current index is
+				// recorded either way.
+				this.SelectedIndex = this.IsFocused ? index : -1;
+				
+				// The new row and any different previous row re-announce Background so their bound
+				// brushes are rebuilt.
+				this._ItemsList[index].UpdateBackgroundColor();
+				if ( PrevFocused >= 0 && PrevFocused != index )
+				{
+					this._ItemsList[PrevFocused].UpdateBackgroundColor();
+				}
+			}
+			else
+			{
+
+				// An index out of range clears both the WPF selection and the current index.
+				this.SelectedIndex = -1;
+
+				int PrevFocused = this._oldSelectedIndex;
+				this._oldSelectedIndex = -1;
+				if ( PrevFocused >= 0 )
+				{
+					( (WpfEpgEventItemModel )this._ItemsList[PrevFocused] ).UpdateBackgroundColor();
+				}
+			}
+		}
+		#region EpgListItemModelsList.IItemFactory
+		public EpgEventItemModel CreateItem(EpgEventItemModel.EpgEventItemModelParams p, EpgEvent ev)
+		{
+			return new WpfEpgEventItemModel(p, ev);
+		}
+		#endregion
+
+		public void RefreshList()
+		{
+			// The mark and the current index are cleared before the list is rebound.
+			this._EpgListModel.ListStateAndBackground.OnMarkedItem( null, false );
+
+			this._oldSelectedIndex = -1;
+
+			this.BeginInit();
+			// Any events mode other than eGood shows the empty-list template.
+			this.SetItemTemplateType( this._EpgListModel.EventsMode != EEpgEventsMode.eGood );
+				this.ItemsSource = this._ItemsList;
+
+			this.EndInit();
+		}
+
+		public bool IsNoEvents()
+		{
+			return this._EpgListModel.EventsMode != EEpgEventsMode.eGood;
+		}
+		public bool SetSelectedItem( int index, EEnsureVisibleMode evm )
+		{
+			{
+				if ( index >= 0)
+				{
+					// The item is marked in the list state, then made current and scrolled into
+					// view.
+					this._EpgListModel.ListStateAndBackground.OnMarkedItem( this._EpgListModel.ItemsList[index], true );
+SetFocusedIndexValue( index, false );
+					this.EnsureVisible( index );
+
+					return true;
+				}
+
+			}
+
+			// A negative index leaves the selection, the mark and the scroll position unchanged.
+			return false;
+		}
+
+		void SetItemTemplateType(bool isEmpty)
+		{
+			this._LastItemIsEmpty = isEmpty;
+			if( isEmpty )
+			{
+				this.ItemTemplate = (Native.DataTemplate)Native.Application.Current.Resources["ChannelListItem_EmptyList"];
+			}
+			else
+			{
+				// A static flag on the base type chooses between the template with descriptions
+				// and the caption-only template.
+				if( EpgEventItemModel.g_bNeedDescription )
+				{
+					
+					this.ItemTemplate = (Native.DataTemplate)Native.Application.Current.Resources["EpgEventItem_WithDescr"];
+				}
+				else
+				{
+					this.ItemTemplate = (Native.DataTemplate)Native.Application.Current.Resources["EpgEventItem_OnlyCaption"];
+				}
+			}
+
+		}
+		public void UpdateListEditMode ()
+		{
+
 		}
 	}
-
-
 }
