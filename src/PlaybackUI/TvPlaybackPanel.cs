@@ -34,7 +34,7 @@ namespace PriroRel.PlaybackUI
 		bool _Suspended = false;
 		BaseEngine.IMySurfaceEvents _LastMySurfaceEvents = null;
 
-		View RealRootView { get { return (View)_Frame ?? (View)_RootLayout; } }
+		View RealRootView { get { return (View)_Frame ?? _RootLayout; } }
 
 		bool _bSizeInited=false;
 
@@ -98,10 +98,8 @@ namespace PriroRel.PlaybackUI
 				GridAdd(_RootLayout, sv, 0, 0);
 			}
 
-			View fRootLayout= RealRootView;
-
 			OwnerAppWindow.PanelsLayout.VideoPanelsLayout.SetupVideoPanel(RealRootView, _Index, this);
-			fRootLayout.SizeChanged += _BlackRect_SizeChanged;
+			RealRootView.SizeChanged += RealRootView_SizeChanged;
 
 			InitEvents();
 
@@ -194,7 +192,7 @@ namespace PriroRel.PlaybackUI
 			}, false);
 		}
 
-		void _BlackRect_SizeChanged(object sender, EventArgs e)
+		void RealRootView_SizeChanged(object sender, EventArgs e)
 		{
 			if (CPC.Engines.Log.g_EngineLog.IsLogEnabled)
 				CPC.Engines.Log.WriteLine(string.Format("sur: {0}back rect layoutChange {1},{2}", _Index, ((View)sender).Width, ((View)sender).Height));
@@ -245,9 +243,7 @@ namespace PriroRel.PlaybackUI
 				}
 
 				var pl = OwnerAppWindow.PanelsLayout.VideoPanelsLayout;
-				View vv = (View)_Frame ?? _RootLayout;
-
-				pl.RemoveVideoPanel(vv);
+				pl.RemoveVideoPanel(RealRootView);
 			}
 			_RootLayout = null;
 			_SurfaceView2 = null;
@@ -347,7 +343,7 @@ namespace PriroRel.PlaybackUI
 
 			// Checked again inside the UI callback, because the panel may start destroying between
 			// the post and its execution.
-			if (!(!m_bDestroing && _HidePrevChannelPictureManager != null))
+			if (m_bDestroing || _HidePrevChannelPictureManager == null)
 				return;
 
 			CPC.PlatformDepended.Sync.UIRunAsync(() =>
@@ -502,10 +498,10 @@ namespace PriroRel.PlaybackUI
 
 			// The surface API is only available after native creation. DoAfterCreateSurface
 			// fetches it and runs the first layout.
-			_SurfaceView2.SetAfterCreateSurface(new EventHandler(DoAfterCreateSurface));
+			_SurfaceView2.SetAfterCreateSurface(DoAfterCreateSurface);
 
-			((View)_VideoView).MinimumHeightRequest = 1;
-			((View)_VideoView).MinimumWidthRequest = 1;
+			_VideoView.MinimumHeightRequest = 1;
+			_VideoView.MinimumWidthRequest = 1;
 			_SurfaceView2.SetGraphID(this._GraphID);
 			_SurfaceView2.SetAppWindowForms(OwnerAppWindow as AppWindowForms);
 
@@ -657,9 +653,9 @@ namespace PriroRel.PlaybackUI
 						}
 
 						l.UiZoom = scale;
-						// Must match the zoom folded into scale above: main window gets letterbox
-						// zoom, picture-in-picture gets the plain channel zoom.
-						l.ChannelZoom = (_Index == 0 ? _ChannelZoom * _CurrentRatioXY.CalculAddZoomFromLetterBox() : _ChannelZoom);
+						// The main window gets the channel zoom with the letterbox zoom, as folded into
+						// scale above; picture-in-picture gets the plain channel zoom.
+						l.ChannelZoom = _Index == 0 ? _ChannelZoom * _CurrentRatioXY.CalculAddZoomFromLetterBox() : _ChannelZoom;
 						l.bFocrceUpdate = forceUpdate;
 						l.bNeedToForegroundInWPF = _Index > 0;
 
@@ -717,10 +713,10 @@ namespace PriroRel.PlaybackUI
         {
 			float s_left = UIC.DisplayState.PixelsToDip(lpx);
 			float s_top = UIC.DisplayState.PixelsToDip(tpx);
-			float s_right = UIC.DisplayState.PixelsToDip(wpx);
-			float s_bottom = UIC.DisplayState.PixelsToDip(hpx);
-			_SubtitlesPanel.Margin = new Thickness(s_left, s_top, panelWidthDp - s_right - s_left, panelHeightDp - s_bottom - s_top);
-			_SubtitlesPanel.OnInitSize(s_right, s_bottom);
+			float s_width = UIC.DisplayState.PixelsToDip(wpx);
+			float s_height = UIC.DisplayState.PixelsToDip(hpx);
+			_SubtitlesPanel.Margin = new Thickness(s_left, s_top, panelWidthDp - s_width - s_left, panelHeightDp - s_height - s_top);
+			_SubtitlesPanel.OnInitSize(s_width, s_height);
 
 		}
 
@@ -740,7 +736,7 @@ namespace PriroRel.PlaybackUI
 						p.X += _Frame.Padding.Left;
 						p.Y += _Frame.Padding.Top;
 						View v1 = _RootLayout;
-						View v2 = OwnerAppWindow.PanelsLayout.MainRootLayout;
+						View mainRoot = OwnerAppWindow.PanelsLayout.MainRootLayout;
 						do
 						{
 							if (v1 == null)
@@ -749,7 +745,7 @@ namespace PriroRel.PlaybackUI
 							p.X += v1.X;
 							p.Y += v1.Y;
 							v1 = v1.Parent as View;
-						} while (v2 != v1);
+						} while (mainRoot != v1);
 					}
 				}
 			}
@@ -835,8 +831,7 @@ namespace PriroRel.PlaybackUI
 		protected override void RemoveVideoPanel()
 		{
 			var pl = OwnerAppWindow.PanelsLayout.VideoPanelsLayout;
-			View ff = (View)_Frame ?? _RootLayout;
-			pl.RemoveVideoPanel(ff);
+			pl.RemoveVideoPanel(RealRootView);
 		}
 
 		/// <summary>
