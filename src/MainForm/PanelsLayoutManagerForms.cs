@@ -106,8 +106,8 @@ namespace PriroRel.MainForm
 			_LeftPanel.Add(_LeftPanelMenuPlace);
 
 			// Adding or removing a menu page both trigger a resize, sharing one handler.
-			_LeftPanelMenuPlace.ChildAdded += _LeftPanelMenuPlace_ChildAdded;
-			_LeftPanelMenuPlace.ChildRemoved += _LeftPanelMenuPlace_ChildAdded;
+			_LeftPanelMenuPlace.ChildAdded += _LeftPanelMenuPlace_ChildrenChanged;
+			_LeftPanelMenuPlace.ChildRemoved += _LeftPanelMenuPlace_ChildrenChanged;
 
 			_OsdParentPanel.Root2.SizeChanged += _LeftMenuAndOsdLayoutManager._OsdParentPanel_SizeChanged;
 
@@ -146,7 +146,7 @@ namespace PriroRel.MainForm
         public override void BeforeResizingEvents(double width, double height)
         {
             OwnerAppWindow.DisplayState.UpdateScreenSize(width, height);
-        	// The video rect is reset to the full window before panels are resized from it.
+        	// The last video rect is the full window.
         	_LastVideoPanelRect = new UICRect(0,0, width, height);
             UIManager.PlaybackPanelManager._m.OnResizeMainLayout();
 
@@ -172,11 +172,11 @@ namespace PriroRel.MainForm
 
 			PopupDialogsManager.OnDisplaySizeOrRotate();
 
-			Size oldSize = RootSize;
+			Size rootSize = RootSize;
 			// The engine is given the window size in pixels, not device-independent units.
-			CPC.Engines.ProgEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi.OsWrapper.EnAPI_SetDisplaySize(DisplayState.DipToPixels(oldSize.Width), DisplayState.DipToPixels(oldSize.Height));
+			CPC.Engines.ProgEngine.EnginePlatformApiCPCImp.g_DefaultEnginePlatformApi.OsWrapper.EnAPI_SetDisplaySize(DisplayState.DipToPixels(rootSize.Width), DisplayState.DipToPixels(rootSize.Height));
 
-			ScaleIfWindowTooSmall(oldSize.Width, oldSize.Height);
+			ScaleIfWindowTooSmall(rootSize.Width, rootSize.Height);
 
 
 		}
@@ -204,7 +204,7 @@ namespace PriroRel.MainForm
 		}
 
 
-        void _LeftPanelMenuPlace_ChildAdded(object sender, ElementEventArgs e)
+        void _LeftPanelMenuPlace_ChildrenChanged(object sender, ElementEventArgs e)
         {
             if (bSkipLayoutChanges)
                 return;
@@ -266,13 +266,13 @@ namespace PriroRel.MainForm
         }
 
 
-		public void SetRightDescriptionView(Layout vv)
+		public void SetRightDescriptionView(Layout descriptionView)
 		{
 			// The description frame is created on first use and removed when null is passed; a
 			// null with no frame is a no-op.
 			if (_RightDescriptionLayout == null)
 			{
-				if (vv == null)
+				if (descriptionView == null)
 					return;
 
 				_RightDescriptionLayout = new GradientStackLayout2(true, true);
@@ -285,14 +285,14 @@ namespace PriroRel.MainForm
 			}
 			else
 			{
-				if (vv == null)
+				if (descriptionView == null)
 				{
 					_LeftMenuAndOsdLayoutManager.RemoveRightChListDescriptionFrame(_RightDescriptionLayout.Root2);
 					_RightDescriptionLayout = null;
 					return;
 				}
 			}
-			_RightDescriptionLayout.Content = vv;
+			_RightDescriptionLayout.Content = descriptionView;
 		}
 
 		public override void OnBeginResize(bool fromTouch)

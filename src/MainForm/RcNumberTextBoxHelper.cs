@@ -50,7 +50,7 @@ namespace PriroRel.MainForm
 			{
 				if (args.bIsDown)
 				{
-					_Number += (int)(args.Key - MyKeycode.KEY_0);
+					_Number += args.Key - MyKeycode.KEY_0;
 					ShowToolTip();
 					int typed = ++_Typed;
 					Device.StartTimer(TakeAfterPause, () =>

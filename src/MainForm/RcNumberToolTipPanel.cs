@@ -43,12 +43,12 @@ namespace PriroRel.MainForm
             // row 1.
             for (int i = 0; i < 10; i++)
             {
-                int xx = i % 3;
-                int yy = i / 3;
-                // Only 9 reaches row 3; shifting it one column centres it under 6 and 7 like a
-                // phone keypad.
-                if (yy == 3)
-                    xx++;
+                int column = i % 3;
+                int row = i / 3;
+                // Only 9 reaches row 3; shifting it one column puts it in the middle column, under
+                // 7.
+                if (row == 3)
+                    column++;
 
                 FrameBorder cell = new FrameBorder();
                 cell.Padding = new Thickness(0, 0, 0, 0);
@@ -59,38 +59,38 @@ namespace PriroRel.MainForm
 
                 cell.BackgroundColor = MyColors.ButtonBackColor;
 
-                StackLayout find = new StackLayout();
-                find.Margin = new Thickness(Dimentions.ButtonsDiv / 2);
-                find.Padding = new Thickness(Dimentions.LeftRightBorder);
-                find.Orientation = StackOrientation.Horizontal;
-                find.HorizontalOptions = LayoutOptions.Center;
+                StackLayout cellContent = new StackLayout();
+                cellContent.Margin = new Thickness(Dimentions.ButtonsDiv / 2);
+                cellContent.Padding = new Thickness(Dimentions.LeftRightBorder);
+                cellContent.Orientation = StackOrientation.Horizontal;
+                cellContent.HorizontalOptions = LayoutOptions.Center;
 
-                CaptionLabel label1 = new CaptionLabel() { Text = i.ToString() };
-                find.Children.Add(label1);
+                CaptionLabel digitLabel = new CaptionLabel() { Text = i.ToString() };
+                cellContent.Children.Add(digitLabel);
 
-                String txt;
-                DescriptionLabel label2 = new DescriptionLabel();
-                label2.TextColor = MyColors.MainColor;
-                label2.VerticalOptions = LayoutOptions.End;
-                txt = RcNumberTextBoxHelper.g_DigitKeyLetters[(MyKeycode)(MyKeycode.KEY_0 + i)];
+                String letters;
+                DescriptionLabel lettersLabel = new DescriptionLabel();
+                lettersLabel.TextColor = MyColors.MainColor;
+                lettersLabel.VerticalOptions = LayoutOptions.End;
+                letters = RcNumberTextBoxHelper.g_DigitKeyLetters[MyKeycode.KEY_0 + i];
                 // For 9 on the bottom row the first character is dropped and spaces are shown as
                 // underscores so they stay visible.
-                if (yy == 3)
-                    txt = txt.Substring(1).Replace(' ', '_');
-                label2.Text = txt;
-                find.Children.Add(label2);
+                if (row == 3)
+                    letters = letters.Substring(1).Replace(' ', '_');
+                lettersLabel.Text = letters;
+                cellContent.Children.Add(lettersLabel);
 
-                cell.Content = find;
+                cell.Content = cellContent;
 
-                FrameworkConverter.FrameworkConverter.GridAdd(subMainView, cell, xx, yy);
+                FrameworkConverter.FrameworkConverter.GridAdd(subMainView, cell, column, row);
             }
 
 
             _MainParent.Add(subMainView);
 
-            DescriptionLabel label3 = new DescriptionLabel();
-            label3.Text = CPC.Loc.g.GetString("Long 0 for switch");
-            _MainParent.Add(label3);
+            DescriptionLabel hintLabel = new DescriptionLabel();
+            hintLabel.Text = CPC.Loc.g.GetString("Long 0 for switch");
+            _MainParent.Add(hintLabel);
 
             _MainFrame.Content = _MainParent.Root2;
 

@@ -17,8 +17,8 @@ namespace PriroRel.MainForm
     /// </summary>
     class VideoPanelManagerForms : VideoPanelManager
     {
-        public VideoPanelManagerForms(AppWindow uicWindows)
-            : base(uicWindows)
+        public VideoPanelManagerForms(AppWindow wnd)
+            : base(wnd)
         {
         }
 
@@ -37,21 +37,21 @@ namespace PriroRel.MainForm
                 _VideoPanel.OnAfterDestoryView();
             }
 
-            ELockOrientation newMode = ELockOrientation.None;
-            // Orientation lock uses VideoPanelMode, not the new mode, so editing and options
-            // panels lock to portrait.
+            ELockOrientation orientationLock = ELockOrientation.None;
+            // VideoPanelMode already holds the new mode; editing and options panels lock to
+            // portrait.
             switch (VideoPanelMode)
             {
                 case EVideoPanelMode.ChRelationsEdit:
                 case EVideoPanelMode.SchTaskEdit:
                 case EVideoPanelMode.Options:
                     {
-                        newMode = ELockOrientation.Portrait;
+                        orientationLock = ELockOrientation.Portrait;
                         break;
                     }
             }
 
-            LockOrientation.SetMode(newMode);
+            LockOrientation.SetMode(orientationLock);
 
 
             BaseVideoPanel newVideoPanel = null;
@@ -123,9 +123,7 @@ namespace PriroRel.MainForm
 
             if (newVideoPanel != null)
             {
-                var view = ((ICreateView)_VideoPanel).CreateView(_InstanceState);
-
-                parentPanel.Content = view;
+                parentPanel.Content = ((ICreateView)_VideoPanel).CreateView(_InstanceState);
                 _VideoPanel.AfterCreatePanel();
             }
 

@@ -66,12 +66,12 @@ namespace PriroRel.MainForm
 				v.Margin = 0;
 				return;
 			}
-			double w = _Owner.OwnerAppWindow.DisplayState.ScreenWidthDip / 4;
+			double pipWidth = _Owner.OwnerAppWindow.DisplayState.ScreenWidthDip / 4;
 			v.HorizontalOptions = LayoutOptions.End;
 			v.VerticalOptions = LayoutOptions.Start;
-			v.WidthRequest = w;
-			v.HeightRequest = w * 9 / 16;
-			v.Margin = new Thickness(0, (index - 1) * w * 9 / 16, 0, 0);
+			v.WidthRequest = pipWidth;
+			v.HeightRequest = pipWidth * 9 / 16;
+			v.Margin = new Thickness(0, (index - 1) * pipWidth * 9 / 16, 0, 0);
 		}
 
 		public override void SetMainVideoPanelColor(Color c)

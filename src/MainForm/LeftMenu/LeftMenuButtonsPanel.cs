@@ -38,9 +38,9 @@ namespace PriroRel.MainForm.LeftMenu
             }
         }
 
-        public LeftMenuButtonsPanel(UICLeftMenuFormsWrapper o, AppWindow wnd)
+        public LeftMenuButtonsPanel(UICLeftMenuFormsWrapper owner, AppWindow wnd)
         {
-            _Owner = o;
+            _Owner = owner;
             OwnerAppWindow = wnd;
 
             // Subscribed for the lifetime of the panel; OnDestroy must be called to unsubscribe,
@@ -74,7 +74,7 @@ namespace PriroRel.MainForm.LeftMenu
 
             // In right-options mode on the main window the OK button is shown only when a caption
             // is passed explicitly, and the back button is left out.
-            bool bRightOpModeForMainWnd = (context.bRightOptionsMode && (OwnerAppWindow.ID == EAppWnd.MainWnd));
+            bool bRightOpModeForMainWnd = context.bRightOptionsMode && OwnerAppWindow.ID == EAppWnd.MainWnd;
             // NO_OK_BUTTON suppresses the OK button entirely; a null caption means the default
             // localized OK text.
             if (caption != LeftMenuPageModelContext.NO_OK_BUTTON)
@@ -122,21 +122,21 @@ namespace PriroRel.MainForm.LeftMenu
         }
         TextButtonView CreateButton(String caption, Action proc)
         {
-            TextButtonView myFrame = new TextButtonView()
+            TextButtonView button = new TextButtonView()
             {
                 Text = caption
             };
-            myFrame._FormsMyControlHelper.Click += proc;
-            myFrame.VerticalOptions = new LayoutOptions(LayoutAlignment.Start, false);
-            myFrame.Margin = new Thickness(Dimentions.ButtonsDiv, 0, 0, 0);
+            button._FormsMyControlHelper.Click += proc;
+            button.VerticalOptions = new LayoutOptions(LayoutAlignment.Start, false);
+            button.Margin = new Thickness(Dimentions.ButtonsDiv, 0, 0, 0);
 
             // With cyclic moving, pressing down on any dialog button jumps focus to the window's
             // back button instead of moving normally.
             if (Options.bCyclicMoving)
-                myFrame._FormsMyControlHelper.MyKeyPress += DownKeyPressProc;
+                button._FormsMyControlHelper.MyKeyPress += DownKeyPressProc;
 
-            _ButtonPanelView.Children.Add(myFrame);
-            return myFrame;
+            _ButtonPanelView.Children.Add(button);
+            return button;
         }
 
 
@@ -180,24 +180,24 @@ namespace PriroRel.MainForm.LeftMenu
         }
         public void SetButtonText(EMenuPanelDialogButton btn, String text)
         {
-            TextButtonView btn2 = FindButtonByID(btn);
-            if (btn2 != null)
+            TextButtonView button = FindButtonByID(btn);
+            if (button != null)
             {
-                btn2.Text = text;
+                button.Text = text;
             }
         }
         public void SetButtonVisible(EMenuPanelDialogButton btn, bool visible)
         {
-            TextButtonView btn2 = FindButtonByID(btn);
-            if (btn2 != null)
-                btn2.IsVisible = visible;
+            TextButtonView button = FindButtonByID(btn);
+            if (button != null)
+                button.IsVisible = visible;
         }
 
         protected void SetButtonFocus(EMenuPanelDialogButton btn)
         {
-            TextButtonView btn2 = FindButtonByID(btn);
-            if (btn2 != null)
-                ((AppWindowForms)OwnerAppWindow).FocusManager.DoRequestFocus(btn2);
+            TextButtonView button = FindButtonByID(btn);
+            if (button != null)
+                ((AppWindowForms)OwnerAppWindow).FocusManager.DoRequestFocus(button);
         }
 
         void okButton_Click()
