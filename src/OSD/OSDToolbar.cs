@@ -30,21 +30,21 @@ namespace PriroRel.OSD
         /// </summary>
         static public Xamarin.Forms.Grid InitLayout(UIC.UIElemetModels.IGroup parent)
         {
-            Xamarin.Forms.Grid _LeftMenuExpendedPanelStackLayout = new DefaultFrameworkGrid("InitLayout");
-            _LeftMenuExpendedPanelStackLayout.ColumnSpacing = UIC.Dimentions.ToolBarButtonDiv;
+            Xamarin.Forms.Grid expandedPanel = new DefaultFrameworkGrid("InitLayout");
+            expandedPanel.ColumnSpacing = UIC.Dimentions.ToolBarButtonDiv;
             // The margin sits on the side that faces the rest of the toolbar: on the right in
             // left-menu mode, on the left in right-menu mode.
             if (!UIC.Options.RightMenuMode)
-                _LeftMenuExpendedPanelStackLayout.Margin = new Xamarin.Forms.Thickness(0, 0, UIC.Dimentions.VerticalGroupsDiv, 0);
+                expandedPanel.Margin = new Xamarin.Forms.Thickness(0, 0, UIC.Dimentions.VerticalGroupsDiv, 0);
             else
-                _LeftMenuExpendedPanelStackLayout.Margin = new Xamarin.Forms.Thickness(UIC.Dimentions.VerticalGroupsDiv, 0, 0, 0);
-            parent.AddChild(_LeftMenuExpendedPanelStackLayout);
+                expandedPanel.Margin = new Xamarin.Forms.Thickness(UIC.Dimentions.VerticalGroupsDiv, 0, 0, 0);
+            parent.AddChild(expandedPanel);
 
 
-            UIC.Layouts.ExpandedButtonPanelForLeftCaptionMenu.InitLayout2(new PriroRel.UIElements.MyGridGroupHor(_LeftMenuExpendedPanelStackLayout));
+            UIC.Layouts.ExpandedButtonPanelForLeftCaptionMenu.InitLayout2(new PriroRel.UIElements.MyGridGroupHor(expandedPanel));
 
 
-            return _LeftMenuExpendedPanelStackLayout;
+            return expandedPanel;
         }
 
 
@@ -129,9 +129,9 @@ namespace PriroRel.OSD
             }
 
             if (_SearchEpgPanelHelper != null)
-                _SearchEpgPanelHelper.Create(_Buttons, uiElementCreator as UIC.UIElemetModels.UIElemetModelsViewCreator, uic_root, _ButtonBaseParams, null);
+                _SearchEpgPanelHelper.Create(_Buttons, uiElementCreator, uic_root, _ButtonBaseParams, null);
 
-            if (OwnerAppWindow.DisplayState.IsMobilePortraitMode == false)
+            if (!OwnerAppWindow.DisplayState.IsMobilePortraitMode)
                 _Buttons.Add(_TopButtonLock = new UIC.UIElemetModels.TopButtons.TopButtonLock(uiElementCreator, uic_root, _ButtonBaseParams));
             _Buttons.Add(_TopButtonRightDescription = new UIC.UIElemetModels.TopButtons.TopButtonRightDescription(uiElementCreator, uic_root, _ButtonBaseParams, _TopButtonLock));
 
@@ -296,10 +296,10 @@ namespace PriroRel.OSD
                 if (_bTerminated || _MainLayout.Width <= 0)
                     return;
                 int width = 0;
-                double ts = _MainLayout.ColumnSpacing;
+                double columnSpacing = _MainLayout.ColumnSpacing;
                 double totalWidthP = _MainLayout.Width - _MainLayout.Padding.HorizontalThickness;
                 totalWidthP -= _WindowButtonsHelper.CurrentHorizontalDivModelWidth;
-                totalWidthP -= ts * 3;
+                totalWidthP -= columnSpacing * 3;
                 totalWidthP -= _LeftMenuExpendedPanelStackLayout.Width + _LeftMenuExpendedPanelStackLayout.Margin.HorizontalThickness;
                 // width is always 0 here, so this line and the "+ width" below change nothing.
                 totalWidthP -= width;
@@ -313,7 +313,7 @@ namespace PriroRel.OSD
                 {
                     // Spacing is taken off only for items that reported they stayed visible.
                     if (it != null && it.ITopPanelItem_UpdateWidthPull(ref totalWidthP))
-                        totalWidthP -= ts;
+                        totalWidthP -= columnSpacing;
                 }
 
                 if (_TopPanelVolumeView != null && !_bVolumeInSecondLine)

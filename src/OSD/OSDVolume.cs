@@ -66,7 +66,7 @@ namespace PriroRel.OSD
         public override bool OsdOnKeypress(UICKeyEventArgs args, ref bool ProcessByGui)
         {
             // Keys are handled only while no side menu is open; otherwise they go to the menu.
-            if (UIC.AppWindows.LeftPanelMode.IsNone(OwnerAppWindow.IUIMainApi_GetMenuMode()) == false)
+            if (!UIC.AppWindows.LeftPanelMode.IsNone(OwnerAppWindow.IUIMainApi_GetMenuMode()))
                 return false;
 
             switch (args.UpdatedKey)

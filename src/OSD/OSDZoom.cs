@@ -43,7 +43,7 @@ namespace PriroRel.OSD
 
             // The "100%" button is added only on touch devices; on a remote, Center does the same
             // job.
-            if (UIC.Managers.InputTypeManager.bTouchPressent == true)
+            if (UIC.Managers.InputTypeManager.bTouchPressent)
             {
                 StackLayout panel = new StackLayout();
                 panel.Orientation = StackOrientation.Horizontal;
@@ -103,7 +103,7 @@ namespace PriroRel.OSD
         {
             if (_ZoomView == null)
                 return;
-            int divW = UIC.Dimentions.ToolBarVolumeMaxWidth;
+            int maxWidth = UIC.Dimentions.ToolBarVolumeMaxWidth;
             // The button width is captured once, at the first size change, and reused after that.
             if (_ButtonWidthAndSpace == 0)
             {
@@ -113,8 +113,8 @@ namespace PriroRel.OSD
             // The slider takes the space right of its own X, less the button and right padding,
             // and is capped at the volume bar's maximum width.
             double fullWidth = _MainLayout.Width - _ZoomView.X - _ButtonWidthAndSpace - _MainLayout.Padding.Right;
-            if (fullWidth > divW)
-                fullWidth = divW;
+            if (fullWidth > maxWidth)
+                fullWidth = maxWidth;
             _ZoomView.WidthRequest = fullWidth;
         }
         public override void OnDestroy()
@@ -153,7 +153,7 @@ namespace PriroRel.OSD
 
         public override bool OsdOnKeypress(UIC.Helpers.UICKeyEventArgs args, ref bool ProcessByGui)
         {
-            if (UIC.AppWindows.LeftPanelMode.IsNone(OwnerAppWindow.IUIMainApi_GetMenuMode()) == false)
+            if (!UIC.AppWindows.LeftPanelMode.IsNone(OwnerAppWindow.IUIMainApi_GetMenuMode()))
                 return false;
 
             switch (args.UpdatedKey)

@@ -64,11 +64,11 @@ namespace PriroRel.OSD.ChannelInfo
 		/// _Info2LinesManager must exist before _RecordInfoModel, which receives it. The status
 		/// refresh is queued on the UI thread because the traffic chart has to be created there.
 		/// </summary>
-		public ChannelInfoModel(ChannelInfoViews v, bool isManualChannelInfo)
+		public ChannelInfoModel(ChannelInfoViews views, bool isManualChannelInfo)
 		{
 			_MediaPropertiesState = new MediaPropertiesState(this);
-			_Views = v;
-			_LogoModel = new ChannelInfoLogoModel(v.Zones.LogoView);
+			_Views = views;
+			_LogoModel = new ChannelInfoLogoModel(views.Zones.LogoView);
 			_Info2LinesManager = new Info2LinesManager(_Views, this);
 			_RecordInfoModel = new ChannelInfoRecordInfoModel(_Views, _State, this, _Info2LinesManager);
 			// Tapping a guide entry opens the guide only in full OSD mode. The progress taps are
@@ -77,28 +77,28 @@ namespace PriroRel.OSD.ChannelInfo
 			{
 				_Views._CurrentEpgCaption.GestureRecognizers.Add(new TapGestureRecognizer
 				{
-					Command = new Command((Action)ShowEpgClick)
+					Command = new Command(ShowEpgClick)
 				});
 				_Views._CurrentEpgDescription.GestureRecognizers.Add(new TapGestureRecognizer
 				{
-					Command = new Command((Action)ShowEpgClick)
+					Command = new Command(ShowEpgClick)
 				});
 				_Views._NextEpgCaption.GestureRecognizers.Add(new TapGestureRecognizer
 				{
-					Command = new Command((Action)ShowEpgClick)
+					Command = new Command(ShowEpgClick)
 				});
 				_Views._NextAfterNextEpgCaption.GestureRecognizers.Add(new TapGestureRecognizer
 				{
-					Command = new Command((Action)ShowEpgClick)
+					Command = new Command(ShowEpgClick)
 				});
 			}
 			_Views._CurrentEpgProgressBar.GestureRecognizers.Add(new TapGestureRecognizer
 			{
-				Command = new Command((Action)ShowTimeshiftClick)
+				Command = new Command(ShowTimeshiftClick)
 			});
 			_Views._EpgDurationFrame.GestureRecognizers.Add(new TapGestureRecognizer
 			{
-				Command = new Command((Action)ShowTimeshiftClick)
+				Command = new Command(ShowTimeshiftClick)
 			});
 			_Views.OwnerAppWindow.OSD.LeftMenuVisibleChanged += OnLeftMenuVisibleChange;
 			EpgInstance.MainStorage.ActiveTelecastChanged += OnActiveTelecastChanged;
@@ -217,10 +217,10 @@ namespace PriroRel.OSD.ChannelInfo
 			}
 			UpdateGuide(DateTime.MinValue, null);
 			UpdateStatus();
-			string text = ChannelInfoFunctions.PrepareChannelCaption(channel);
-			_Views._ChannelCaptionText.Text = text;
+			string caption = ChannelInfoFunctions.PrepareChannelCaption(channel);
+			_Views._ChannelCaptionText.Text = caption;
 			// Captions longer than 33 characters switch the zones to long-caption layout.
-			_Views.Zones.bLongCaptionMode = text.Length > 33;
+			_Views.Zones.bLongCaptionMode = caption.Length > 33;
 			UpdateTransponder(channel);
 		}
 
@@ -259,10 +259,9 @@ namespace PriroRel.OSD.ChannelInfo
 				_Views._TryAgainButton.IsVisible = errorState;
 				_Views._CurrentEpgDescription.bForceHide = _State.bLastErrorState || _Views.OwnerAppWindow.DisplayState.bForceAllScreenOnSmallScreen;
 				_Views._CurrentEpgCaption.bForceHide = _State.bLastErrorState;
-				bool bLastErrorState = _State.bLastErrorState;
 				// The right panel is hidden during an error. _bNeedNextEpgFrame keeps the wish so
 				// the panel comes back once the error clears.
-				_Views.Zones.bRightPanelVisible = !bLastErrorState && _bNeedNextEpgFrame;
+				_Views.Zones.bRightPanelVisible = !_State.bLastErrorState && _bNeedNextEpgFrame;
 				// While timeshift is tracking its own position, the guide is left as timeshift set
 				// it.
 				if (_TimeShiftModel != null && !_TimeShiftModel.IsTimeShiftControlTrackingMode)
@@ -325,47 +324,46 @@ namespace PriroRel.OSD.ChannelInfo
 
 		private void UpdateTransponder(Channel channel)
 		{
-			string text = ((channel != null && channel.m_TunerType != ETunerType.HTTP && channel.m_TunerType != ETunerType.FILE && !_Views.OwnerAppWindow.DisplayState.IsPortrait) ? ChannelsInfoExt.GetTransponderCaption(channel) : string.Empty);
-			_Views._TransponderText.Text = text;
-			_Views._TransponderText.IsVisible = !string.IsNullOrEmpty(text);
+			string transponderCaption = channel != null && channel.m_TunerType != ETunerType.HTTP && channel.m_TunerType != ETunerType.FILE && !_Views.OwnerAppWindow.DisplayState.IsPortrait ? ChannelsInfoExt.GetTransponderCaption(channel) : string.Empty;
+			_Views._TransponderText.Text = transponderCaption;
+			_Views._TransponderText.IsVisible = !string.IsNullOrEmpty(transponderCaption);
 		}
 
 		private void UpdateStatus()
 		{
-			bool flag;
+			bool bError;
 			try
 			{
 				bool isFileMode = IsFileMode;
 				CPC.Engines.GraphStatus graphStatus = CPC.Engines.GraphStatus.g_CurrentStatus;
 				// Computed once here and reused as the error line text when the state is an error.
-				string errorText = ((graphStatus != null) ? graphStatus.GetNetworkConnectionStatusAsText(isFileMode) : "");
-				flag = graphStatus != null && graphStatus.IsError;
+				string errorText = graphStatus != null ? graphStatus.GetNetworkConnectionStatusAsText(isFileMode) : "";
+				bError = graphStatus != null && graphStatus.IsError;
 				// Status can come from a non-UI thread, so the error switch is queued on the UI
 				// thread and checked against the state again.
-				if (flag != _State.bLastErrorState)
+				if (bError != _State.bLastErrorState)
 				{
 					CPC.PlatformDepended.Sync.UIRunAsync(delegate
 					{
 						if (_bWorking)
 						{
-							UiOnError(flag);
+							UiOnError(bError);
 						}
 					});
 				}
-				if (flag)
+				if (bError)
 				{
 					_Info2LinesManager.EnableErrorMode(errorText);
 					_RecordInfoModel.SetRecordSize();
 				}
 				else
 				{
-					string netState = ((graphStatus != null) ? graphStatus.GetNetworkConnectionStatusAsText(isFileMode) : "");
-					_Info2LinesManager.SetNotErrorNetStatusText(netState);
+					_Info2LinesManager.SetNotErrorNetStatusText(graphStatus != null ? graphStatus.GetNetworkConnectionStatusAsText(isFileMode) : "");
 				}
 			}
-			catch (Exception e3)
+			catch (Exception e)
 			{
-				CPC.UILog.Log("Exception in UpdateStatus " + e3.Message);
+				CPC.UILog.Log("Exception in UpdateStatus " + e.Message);
 			}
 		}
 
@@ -375,23 +373,23 @@ namespace PriroRel.OSD.ChannelInfo
 			{
 				return;
 			}
-			// Non-full OSD is passed as the isRadio argument of UpdateLinesMode and also hides the
-			// progress bar.
-			bool flag = _TimeShiftModel.OwnerAppWindow.VideoPanelManager.VideoPanelMode != EVideoPanelMode.FullOSD;
+			// Non-full OSD is passed as the bNotFullOsd argument of UpdateLinesMode and also hides
+			// the progress bar.
+			bool bNotFullOsd = _TimeShiftModel.OwnerAppWindow.VideoPanelManager.VideoPanelMode != EVideoPanelMode.FullOSD;
 			bool isFileMode = IsFileMode;
 			_bCurrentEpgPresent = false;
 			Console.WriteLine("UpdateGuide " + isFileMode.ToString());
-			ChannelInfoFunctions.PrepareGuide(utcNow, ev, isFileMode, out var RootG, out var RootGNext, out var RootGNextAfterNext, out var showProgress_GetEventDuration, out var StrCaption, out var StrDescription);
+			ChannelInfoFunctions.PrepareGuide(utcNow, ev, isFileMode, out var RootG, out var RootGNext, out var RootGNextAfterNext, out var bProgressAllowed, out var StrCaption, out var StrDescription);
 			SetCurrentEpgCaptionText(StrCaption);
 			_Views._CurrentEpgDescription.SetTextAndToolTipAndHideIfEmpty(StrDescription);
 			_bCurrentEpgPresent = RootG != null && !RootG.IsTotalEmpty;
 			// Must run after _bCurrentEpgPresent is set, because the line mode depends on whether
 			// a current entry exists.
-			_Info2LinesManager.UpdateLinesMode(_State.SizeMode, _bCurrentEpgPresent, flag, isFileMode);
-			bool showProgress = ChannelInfoFunctions.GetEventDuration(RootG, showProgress_GetEventDuration, _State.bLastErrorState, out var leftText, out var number100);
+			_Info2LinesManager.UpdateLinesMode(_State.SizeMode, _bCurrentEpgPresent, bNotFullOsd, isFileMode);
+			bool showProgress = ChannelInfoFunctions.GetEventDuration(RootG, bProgressAllowed, _State.bLastErrorState, out var leftText, out var number100);
 			if (showProgress)
 			{
-				showProgress = showProgress && !flag && !_Views.OwnerAppWindow.DisplayState.bMinimumOsdInfo;
+				showProgress = showProgress && !bNotFullOsd && !_Views.OwnerAppWindow.DisplayState.bMinimumOsdInfo;
 			}
 			_Views._EpgDurationFrame.IsVisible = showProgress;
 			if (showProgress)
@@ -467,18 +465,18 @@ namespace PriroRel.OSD.ChannelInfo
 
 		private bool UpdateVisibleOfNextAndNextAfterNextPanel()
 		{
-			bool flag = ChannelInfoModelState.IsPossibleNextEpgRightPanel(_Views.OwnerAppWindow);
-			if (flag)
+			bool bShowRightPanel = ChannelInfoModelState.IsPossibleNextEpgRightPanel(_Views.OwnerAppWindow);
+			if (bShowRightPanel)
 			{
 				// Shown only if the layout allows it, at least one upcoming entry is not empty,
 				// and the left menu is closed.
-				flag = ((_LastUpdateNextEpgFrameAfterNext != null && !_LastUpdateNextEpgFrameAfterNext.IsTotalEmpty) || (_LastUpdateNextEpgFrameNext != null && !_LastUpdateNextEpgFrameNext.IsTotalEmpty));
-				flag = flag && !_bIsLeftMenuVisible;
+				bShowRightPanel = (_LastUpdateNextEpgFrameAfterNext != null && !_LastUpdateNextEpgFrameAfterNext.IsTotalEmpty) || (_LastUpdateNextEpgFrameNext != null && !_LastUpdateNextEpgFrameNext.IsTotalEmpty);
+				bShowRightPanel = bShowRightPanel && !_bIsLeftMenuVisible;
 			}
-			bool bRightPanelVisible = _Views.Zones.bRightPanelVisible;
-			SetNextEpgFrameVisible(flag);
+			bool bWasRightPanelVisible = _Views.Zones.bRightPanelVisible;
+			SetNextEpgFrameVisible(bShowRightPanel);
 			// Returns true only when the right panel visibility actually changed.
-			return bRightPanelVisible != _Views.Zones.bRightPanelVisible;
+			return bWasRightPanelVisible != _Views.Zones.bRightPanelVisible;
 		}
 
 		private void SetNextEpgFrameVisible(bool v)
@@ -492,18 +490,17 @@ namespace PriroRel.OSD.ChannelInfo
 		internal void UpdateFileTimeState(bool uiThread, DateTime nowTime)
 		{
 			string text = "";
-			TimeSpan timeSpan = CPC.Engines.HybridTimeShift._m.UtcEndTime - CPC.Engines.HybridTimeShift._m.UtcBeginTime;
+			TimeSpan fileDuration = CPC.Engines.HybridTimeShift._m.UtcEndTime - CPC.Engines.HybridTimeShift._m.UtcBeginTime;
 			// Progress text appears only for files longer than one second, as "elapsed / total",
 			// for example "5:00 / 1:30:00".
-			if (timeSpan > TimeSpan.FromSeconds(1.0))
+			if (fileDuration > TimeSpan.FromSeconds(1.0))
 			{
 				if (!string.IsNullOrEmpty(text))
 				{
 					text += ", ";
 				}
-				TimeSpan timeSpan2 = nowTime - CPC.Engines.HybridTimeShift._m.UtcBeginTime;
-				string text2 = $"{TimeFormat.FlexTimeStringLocal(timeSpan2)} / {TimeFormat.FlexTimeStringLocal(timeSpan)}";
-				text += text2;
+				TimeSpan elapsed = nowTime - CPC.Engines.HybridTimeShift._m.UtcBeginTime;
+				text += $"{TimeFormat.FlexTimeStringLocal(elapsed)} / {TimeFormat.FlexTimeStringLocal(fileDuration)}";
 			}
 			if (text == "")
 			{
@@ -531,39 +528,39 @@ namespace PriroRel.OSD.ChannelInfo
 			_State.UpdateSizeMode(_Views.OwnerAppWindow);
 			CPC.Engines.CurrentChannelStore.UI_GetCurrent_Channel();
 			CPC.Engines.GraphStatus graphStatus = CPC.Engines.GraphStatus.g_CurrentStatus;
-			bool flag = graphStatus != null && graphStatus.IsError;
-			bool flag2 = _TimeShiftModel.OwnerAppWindow.VideoPanelManager.VideoPanelMode != EVideoPanelMode.FullOSD;
+			bool bError = graphStatus != null && graphStatus.IsError;
+			bool bNotFullOsd = _TimeShiftModel.OwnerAppWindow.VideoPanelManager.VideoPanelMode != EVideoPanelMode.FullOSD;
 			// Description line limit: 4 by default, 2 for SmallTv, 1 for RadioTop2. The screen
 			// height caps it at 2 below 450 dip and 1 below 350 dip. On error or outside full OSD
 			// it stays 4.
-			int num = 4;
-			if (!flag && !flag2)
+			int maxLines = 4;
+			if (!bError && !bNotFullOsd)
 			{
 				switch (_State.SizeMode)
 				{
 				case ChannelInfoModelState.EChannelInfoSizeMode.RadioTop2:
-					num = 1;
+					maxLines = 1;
 					break;
 				case ChannelInfoModelState.EChannelInfoSizeMode.SmallTv:
-					num = 2;
+					maxLines = 2;
 					break;
 				}
 				if (displayState.ScreenHeightDip < 450f)
 				{
-					num = Math.Min(2, num);
+					maxLines = Math.Min(2, maxLines);
 				}
 				if (displayState.ScreenHeightDip < 350f)
 				{
-					num = Math.Min(1, num);
+					maxLines = Math.Min(1, maxLines);
 				}
 			}
 			_Views._CurrentEpgDescription.bForceHide = _State.bLastErrorState || displayState.bMinimumOsdInfo;
-			_Views._CurrentEpgDescription.MaxLines = num;
+			_Views._CurrentEpgDescription.MaxLines = maxLines;
 			// Must be set before UpdateLinesMode, which reads this flag.
-			bVideoChInfoAndTransponderInfoForMoreThenSmallSize = !displayState.bMinimumOsdInfo || flag2;
-			_Info2LinesManager.UpdateLinesMode(_State.SizeMode, _bCurrentEpgPresent, flag2, IsFileMode);
+			bVideoChInfoAndTransponderInfoForMoreThenSmallSize = !displayState.bMinimumOsdInfo || bNotFullOsd;
+			_Info2LinesManager.UpdateLinesMode(_State.SizeMode, _bCurrentEpgPresent, bNotFullOsd, IsFileMode);
 			_Views._TransponderText.IsVisible = bVideoChInfoAndTransponderInfoForMoreThenSmallSize;
-			UpdateNextEpgMaxLines(num);
+			UpdateNextEpgMaxLines(maxLines);
 			if (_TimeShiftModel != null)
 			{
 				_TimeShiftModel.OnUpdateSize(_Views.OwnerAppWindow.IUIMainApi_VideoPanel_GetMode());
@@ -586,7 +583,7 @@ namespace PriroRel.OSD.ChannelInfo
 			{
 				maxlines = 2;
 			}
-			_Views._NextAfterNextEpgCaption.MaxLines = (_Views._NextEpgCaption.MaxLines = maxlines);
+			_Views._NextAfterNextEpgCaption.MaxLines = _Views._NextEpgCaption.MaxLines = maxlines;
 		}
 	}
 }

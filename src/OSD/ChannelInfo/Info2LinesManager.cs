@@ -54,20 +54,21 @@ namespace PriroRel.OSD.ChannelInfo
 			_Views._ChFormatOrErrorText.TextColor = ProgSharedRes.MyColors.MainColor;
 		}
 
-		public bool UpdateLinesMode(ChannelInfoModelState.EChannelInfoSizeMode sizeMode, bool epg, bool isRadio, bool isFile)
+		public bool UpdateLinesMode(ChannelInfoModelState.EChannelInfoSizeMode sizeMode, bool bCurrentEpgPresent, bool bNotFullOsd, bool isFile)
 		{
 			// Two lines for radio-right, unknown size, or normal size with no current guide entry.
-			// The small-size flag forces two lines and file playback forces one, in that order.
-			bool num = sizeMode == ChannelInfoModelState.EChannelInfoSizeMode.RadioRight || sizeMode == ChannelInfoModelState.EChannelInfoSizeMode.Unknow || (!epg && sizeMode == ChannelInfoModelState.EChannelInfoSizeMode.Normal);
+			// The more-than-small-size flag forces two lines and file playback forces one, in that
+			// order.
+			bool bTwoLines = sizeMode == ChannelInfoModelState.EChannelInfoSizeMode.RadioRight || sizeMode == ChannelInfoModelState.EChannelInfoSizeMode.Unknow || (!bCurrentEpgPresent && sizeMode == ChannelInfoModelState.EChannelInfoSizeMode.Normal);
 			if (_Owner.bVideoChInfoAndTransponderInfoForMoreThenSmallSize)
 			{
-				num = true;
+				bTwoLines = true;
 			}
 			if (isFile)
 			{
-				num = false;
+				bTwoLines = false;
 			}
-			E2LinesMode e2LinesMode = ((!num) ? E2LinesMode.OneLine : E2LinesMode.TwoLines);
+			E2LinesMode e2LinesMode = !bTwoLines ? E2LinesMode.OneLine : E2LinesMode.TwoLines;
 			// Returns false when the mode is unchanged, so callers can skip relayout.
 			if (e2LinesMode == _2LinesMode)
 			{
@@ -167,8 +168,7 @@ namespace PriroRel.OSD.ChannelInfo
 			bErrorMode = errorState;
 			if (errorState)
 			{
-				string errorHintStr = ChannelInfoFunctions.GetErrorHintStr();
-				SetErrorHintText(errorHintStr);
+				SetErrorHintText(ChannelInfoFunctions.GetErrorHintStr());
 			}
 			else
 			{
