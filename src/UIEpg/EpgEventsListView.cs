@@ -437,16 +437,16 @@ namespace PriroRel.UIEpg
 
 			public EpgEventItemCell()
 			{
-				NativeGrid _g = new NativeGrid();
-				_g.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-				_g.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+				NativeGrid grid = new NativeGrid();
+				grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+				grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 
 				// mark
 				DefaultFrameworkGrid gMark = new DefaultFrameworkGrid("mark");
 				gMark.SetBinding(Grid.BackgroundColorProperty, nameof(EpgEventItemModel.RightMarkColor));
 				gMark.WidthRequest = 8;
 				gMark.HorizontalOptions = LayoutOptions.End;
-				_g.GridAdd(gMark, 0, 0);
+				grid.GridAdd(gMark, 0, 0);
 
 
 				// caption
@@ -456,13 +456,13 @@ namespace PriroRel.UIEpg
 				l.SetBinding(Label.TextProperty, nameof(EpgEventItemModel.Caption));
 				l.Padding = new Thickness(Dimentions.LeftRightBorder, 0, Dimentions.LeftRightBorder, g_bNeedDescription ? 0 : Dimentions.VerticalDivForElements);
 				l.SetBinding(Label.HorizontalTextAlignmentProperty, nameof(EpgEventItemModel.HorizontalTextAlignment));
-				_g.GridAdd(l, 0, 0);
+				grid.GridAdd(l, 0, 0);
 
 				if (g_bNeedDescription)
 				{
-					_g.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+					grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-					_g.RowSpacing = 0;
+					grid.RowSpacing = 0;
 
 					// description
 					DescriptionLabel dl = new DescriptionLabel();
@@ -473,15 +473,14 @@ namespace PriroRel.UIEpg
 					dl.MaxLines = g_MaxDescriptionLines;
 					dl.FontSize = Dimentions.Font_Medium;
 					dl.Padding = new Thickness(Dimentions.LeftRightBorder, 0, Dimentions.LeftRightBorder, Dimentions.VerticalDivForElements);
-					_g.GridAdd(dl, 0, 1);
+					grid.GridAdd(dl, 0, 1);
 
 					Grid.SetRowSpan(gMark, 2);
 				}
 
-				bool isWin = CPC.Customization.GlobalCPC.IsAnyWindowsCpcPlatform;
-				AfterConstructor(_g, isWin);
+				AfterConstructor(grid, CPC.Customization.GlobalCPC.IsAnyWindowsCpcPlatform);
 
-				View = _g;
+				View = grid;
 			}
 		}
 	}

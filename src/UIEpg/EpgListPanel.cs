@@ -99,8 +99,7 @@ namespace PriroRel.UIEpg
 
 			_EpgListModel = new EpgListModel(context, creator.RootGroup, EpgListModel.EIntegrationMode.MAIN_SINGLE_TOOLWIDNOW);
 
-			var cur_view = _EpgListModel.GetViewObject();
-			_EpgItemsView = cur_view as View;
+			_EpgItemsView = _EpgListModel.GetViewObject() as View;
 			_EpgItemsView.VerticalOptions = LayoutOptions.FillAndExpand; // it is Ok for mobile(ok for win crash zoom)
 
 			_MainLayout.Children.Add(_EpgItemsView);

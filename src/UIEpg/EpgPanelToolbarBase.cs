@@ -34,11 +34,11 @@ namespace PriroRel.UIEpg
 		protected AppWindow OwnerAppWindow;
 
 
-		public EpgPanelToolbarBase(AppWindow o)
+		public EpgPanelToolbarBase(AppWindow wnd)
 		{
-			OwnerAppWindow = o;
+			OwnerAppWindow = wnd;
 
-			_ButtonBaseParams = new TopButtonsParams(null, false, o);
+			_ButtonBaseParams = new TopButtonsParams(null, false, wnd);
 
 			_MainLayout.BackgroundColor = MyColors.EpgPanelBackground;
 			_MainLayout.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
@@ -59,8 +59,8 @@ namespace PriroRel.UIEpg
 			_MyMainLayoutGroup.AddChild(new FakeTopButtonForFixHeight(_ButtonBaseParams));
 
 			// just empty space
-			int dummy = _MyMainLayoutGroup.AddStarChild(new Grid { HorizontalOptions = LayoutOptions.FillAndExpand }, false);
-			_MainLayout.GridAdd(new NativeTouchReceiverMoveWnd(OwnerAppWindow), dummy, 0);
+			int starColumn = _MyMainLayoutGroup.AddStarChild(new Grid { HorizontalOptions = LayoutOptions.FillAndExpand }, false);
+			_MainLayout.GridAdd(new NativeTouchReceiverMoveWnd(OwnerAppWindow), starColumn, 0);
 		}
 
 		public void OnDestroy()

@@ -59,7 +59,7 @@ namespace PriroRel.MyViews.UIEpg
             // Small size mode allows 2 description lines, and every other mode allows 4.
             EpgEventItemModel.g_MaxDescriptionLines = _BaseDaysGroupedListView.OwnerAppWindow.DisplayState.SizeMode == ESizeMode.Small ? 2 : 4;
 
-            var viewVar = _BaseDaysGroupedListView.OnCreate(isNeedDayHeaders, _Model.ListStateAndBackground);
+            var view = _BaseDaysGroupedListView.OnCreate(isNeedDayHeaders, _Model.ListStateAndBackground);
 
             // Rows vary in height only when descriptions can appear, because DescrVisible hides
             // them per item.
@@ -79,13 +79,13 @@ namespace PriroRel.MyViews.UIEpg
             // A selected item that is not an EpgEventItemModel reaches OnSelect as null.
             _BaseDaysGroupedListView._ListView.ItemSelected += (sender, args) =>
             {
-                var e = args.SelectedItem as EpgEventItemModel;
-                _Model.ListStateAndBackground.OnSelect(e, true);
+                var item = args.SelectedItem as EpgEventItemModel;
+                _Model.ListStateAndBackground.OnSelect(item, true);
             };
 
             _BaseDaysGroupedListView._ListView.OnItemClick2 += OnClick;
 
-            return viewVar;
+            return view;
         }
 
         void MyKeyPressEventProc(object sender, UICKeyEventArgs args, ref bool handled)
@@ -248,16 +248,16 @@ namespace PriroRel.MyViews.UIEpg
                     _MainLayout.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
                     _MainLayout.RowSpacing = 0;
 
-                    var label2 = new DescriptionLabel();
-                    label2.SetBinding(Label.TextProperty, new Binding("Description"));
-                    label2.SetBinding(VisualElement.IsVisibleProperty, new Binding("DescrVisible"));
-                    label2.VerticalOptions = LayoutOptions.Fill;
-                    label2.Margin = new Thickness(0, Dimentions.CaptionAndDescriptionMinusDiv, 0, 0);
-                    label2.MaxLines = EpgEventItemModel.g_MaxDescriptionLines;
-                    label2.FontSize = Dimentions.Font_Medium;
+                    var labelDescription = new DescriptionLabel();
+                    labelDescription.SetBinding(Label.TextProperty, new Binding("Description"));
+                    labelDescription.SetBinding(VisualElement.IsVisibleProperty, new Binding("DescrVisible"));
+                    labelDescription.VerticalOptions = LayoutOptions.Fill;
+                    labelDescription.Margin = new Thickness(0, Dimentions.CaptionAndDescriptionMinusDiv, 0, 0);
+                    labelDescription.MaxLines = EpgEventItemModel.g_MaxDescriptionLines;
+                    labelDescription.FontSize = Dimentions.Font_Medium;
 
-                    label2.Padding = new Thickness(Dimentions.LeftRightBorder, 0, Dimentions.LeftRightBorder, Dimentions.VerticalDivForElements);
-                    FrameworkConverter.GridAdd(_MainLayout, label2, 0, 1);
+                    labelDescription.Padding = new Thickness(Dimentions.LeftRightBorder, 0, Dimentions.LeftRightBorder, Dimentions.VerticalDivForElements);
+                    FrameworkConverter.GridAdd(_MainLayout, labelDescription, 0, 1);
                     // The mark spans both rows, so it runs the full height of caption plus
                     // description.
                     Xamarin.Forms.Grid.SetRowSpan(mark, 2);

@@ -69,7 +69,7 @@ namespace PriroRel.WPF.Renderers.NativeChannelList
 		{
             // These brushes are static on the row type, so the most recently constructed view sets
             // them for every list.
-            WpfChannelItemModel.g_ProgressBackColor = new System.Windows.Media.SolidColorBrush((ProgSharedRes.MyColors.ProgressBarBackground.FormsColor2WPF()));
+            WpfChannelItemModel.g_ProgressBackColor = new System.Windows.Media.SolidColorBrush(ProgSharedRes.MyColors.ProgressBarBackground.FormsColor2WPF());
             WpfChannelItemModel.g_ProgressValueColor = new System.Windows.Media.SolidColorBrush(ProgSharedRes.MyColors.ProgressBarForeground.FormsColor2WPF());
 
             _Model = model;
@@ -106,9 +106,7 @@ namespace PriroRel.WPF.Renderers.NativeChannelList
 			
 			// The detector compares this with the OnDown call for the same key in the key-down
 			// handler.
-			LongKeyPressDetector3.EUpResult longPressResult = _LongPressDetector.OnUp( kc );
-
-			msg.bIsLongPress = longPressResult == LongKeyPressDetector3.EUpResult.eLongpress;
+			msg.bIsLongPress = _LongPressDetector.OnUp( kc ) == LongKeyPressDetector3.EUpResult.eLongpress;
 
 			// Only keys the model consumes are marked handled; any other key continues to the
 			// ListView's own navigation.
@@ -147,8 +145,7 @@ namespace PriroRel.WPF.Renderers.NativeChannelList
 				Object obj = item.DataContext;
 				if( !( obj is EmptyListModel ) )
 				{
-					int i = this.Items.IndexOf( obj );
-					return i;
+					return this.Items.IndexOf( obj );
 				}
 			}
 			return -1;
@@ -167,7 +164,7 @@ namespace PriroRel.WPF.Renderers.NativeChannelList
 					ScrollToPosition2( i, true, EEnsureVisibleMode.eOnEdge );
 					// OnUp reports whether the button was held long enough since the OnDown call
 					// in the mouse-down handler.
-					this._Model.Click( this._Model.ListStateAndBackground.SelectedItem, ( this._LongTouchDetector.OnUp() ) ? EClickSource.eMouseLongClick : EClickSource.eMouseClick );
+					this._Model.Click( this._Model.ListStateAndBackground.SelectedItem, this._LongTouchDetector.OnUp() ? EClickSource.eMouseLongClick : EClickSource.eMouseClick );
 
 				}
 			}
@@ -349,8 +346,7 @@ namespace PriroRel.WPF.Renderers.NativeChannelList
 			{
 				return;
 			}
-			WpfChannelItemModel wimi = (WpfChannelItemModel)this.Items[index];
-			wimi.UpdateLogo();
+			((WpfChannelItemModel)this.Items[index]).UpdateLogo();
 		}
 
 		public void UpdateChannelAttrs( Node node )
@@ -370,8 +366,7 @@ namespace PriroRel.WPF.Renderers.NativeChannelList
 			{
 				return;
 			}
-			WpfChannelItemModel wimi = (WpfChannelItemModel)this.Items[index];
-			wimi.UpdateAttrs();
+			((WpfChannelItemModel)this.Items[index]).UpdateAttrs();
 		}
 
 		public void SetNodes2( ChannelListViewSetNodesParams p )
@@ -393,27 +388,26 @@ namespace PriroRel.WPF.Renderers.NativeChannelList
 			_CreatingMode = ChListLayoutCreatorParams2.SelectChannelItemLayoutMode(p, this._Model._СolumnMode);
 			// eWithContent is raised to eWithContentAndLogo for the template choice, while
 			// _CreatingMode keeps the value as chosen.
-			ChannelItemBaseModel.EMode EN = _CreatingMode == ChannelItemBaseModel.EMode.eWithContent ? ChannelItemBaseModel.EMode.eWithContentAndLogo : _CreatingMode;
+			ChannelItemBaseModel.EMode templateMode = _CreatingMode == ChannelItemBaseModel.EMode.eWithContent ? ChannelItemBaseModel.EMode.eWithContentAndLogo : _CreatingMode;
 
 			// All rows share one CreateParams object.
 			ChannelItemBaseModel.CreateParams cp = new ChannelItemBaseModel.CreateParams( _Model.ListStateAndBackground, this._Model, this._Model.ChListLayoutCreatorParams );
 			List<object> items = new List<object>();
-			int Count = this._Model.GetItemCount();
-			for( int i = 0; i < Count; ++i )
+			int count = this._Model.GetItemCount();
+			for( int i = 0; i < count; ++i )
 			{
-				var Node = this._Model.GetNode( i );
-                WpfChannelItemModel wcim = new WpfChannelItemModel( cp, Node );
-				items.Add( wcim );
+				var node = this._Model.GetNode( i );
+				items.Add( new WpfChannelItemModel( cp, node ) );
 			}
 			// For example, a model with 0 items gets one placeholder row and the eEmptyList
 			// template.
-			bool bFirstTimeInEmptyMode = items.Count == 0;
+			bool bEmptyMode = items.Count == 0;
 
 			// BeginInit and EndInit group the change of items and template into one update.
 			this.BeginInit();
-			if( bFirstTimeInEmptyMode )
+			if( bEmptyMode )
 			{
-				EN = ChannelItemBaseModel.EMode.eEmptyList;
+				templateMode = ChannelItemBaseModel.EMode.eEmptyList;
 
 				items.Add( new EmptyListModel( "No channels" ) );
 			}
@@ -421,9 +415,9 @@ namespace PriroRel.WPF.Renderers.NativeChannelList
 			// This list is kept so that SetSpecialItemMark can map an index back to its row
 			// object.
 			this._ItemsForMarkIndex = items;
-			this.SetItemTemplateType( EN );
+			this.SetItemTemplateType( templateMode );
 			this.EndInit();
-			this._bLastTimeInEmptyMode = bFirstTimeInEmptyMode;
+			this._bLastTimeInEmptyMode = bEmptyMode;
 		}
 
 		private void SetItemTemplateType(ChannelItemBaseModel.EMode t)
@@ -462,9 +456,9 @@ namespace PriroRel.WPF.Renderers.NativeChannelList
 
 			// Cropped and ContentWithNoDescr put SmallLogoAndCaptionDivSpace to the right of the
 			// logo; every other mode uses 5.
-			var LogoName = t == ChannelItemBaseModel.EMode.ContentWithNoDescr || t == ChannelItemBaseModel.EMode.Cropped;
+			var bSmallLogoSpace = t == ChannelItemBaseModel.EMode.ContentWithNoDescr || t == ChannelItemBaseModel.EMode.Cropped;
 
-			WpfChannelItemModel.g_LogoMargin = new Native.Thickness( 0, 0, LogoName ? UIC.Dimentions.SmallLogoAndCaptionDivSpace : 5, 0 );
+			WpfChannelItemModel.g_LogoMargin = new Native.Thickness( 0, 0, bSmallLogoSpace ? UIC.Dimentions.SmallLogoAndCaptionDivSpace : 5, 0 );
 
 			this._LastItemTemplateType = t;
 		}

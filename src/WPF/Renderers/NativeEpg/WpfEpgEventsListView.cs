@@ -1,7 +1,7 @@
 /*
  * Shows one channel's guide events as a WPF ListView over the EpgListModel's item list. It also
  * acts as that list's item factory, so every event becomes a WpfEpgEventItemModel. The current
- * item index is kept in _oldSelectedIndex, separate from WPF's SelectedIndex, which this view's
+ * item index is kept in _CurrentIndex, separate from WPF's SelectedIndex, which this view's
  * own focus and key code sets only while the list has focus. The key helper reads that index, and
  * when it moves, the backgrounds of the old and new rows are refreshed. Only the OK key is handled
  * here: key-down starts long-press timing, and key-up clicks the current event. Left clicks select
@@ -56,7 +56,7 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 		/// Holds the current item index; unlike SelectedIndex it survives loss of focus, and -1
 		/// means there is none.
 		/// </summary>
-		int _oldSelectedIndex = -1;
+		int _CurrentIndex = -1;
 
 		public WpfEpgEventsListView( NativeEpgEventsListView v )
 		{
@@ -73,11 +73,10 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 
 			this.Style = (Native::Style)System.Windows.Application.Current.Resources["ChannelListListViewTemplate"];
 
-			var c = this.GroupStyle;
-			this.PreviewMouseDown += WpfChannelListView_MouseDown;
-            this.PreviewMouseUp += WpfChannelListView_PreviewMouseUp;
-            this.PreviewKeyDown += WpfChannelListView_PreviewKeyDown;
-			this.PreviewKeyUp += WpfChannelListView_PreviewKeyUp;
+			this.PreviewMouseDown += WpfEpgEventsListView_PreviewMouseDown;
+            this.PreviewMouseUp += WpfEpgEventsListView_PreviewMouseUp;
+            this.PreviewKeyDown += WpfEpgEventsListView_PreviewKeyDown;
+			this.PreviewKeyUp += WpfEpgEventsListView_PreviewKeyUp;
 			this.SelectionMode = Native.Controls.SelectionMode.Single;
 			this.Focusable = true;
 
@@ -92,7 +91,7 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 
 		}
 
-		private void WpfChannelListView_PreviewKeyUp( object sender, Native.Input.KeyEventArgs e )
+		private void WpfEpgEventsListView_PreviewKeyUp( object sender, Native.Input.KeyEventArgs e )
 		{
 			MyKeycode kc = e.ToCPC();
 
@@ -100,18 +99,18 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 			// reaches the ListView.
 			if( MyKeycodes.IsOKKey( kc ) )
 			{
-				int FIndex = IBaseListKeyImpOwner_GetCurrentItemIndex();
-				if ( FIndex >= 0 && FIndex < _ItemsList.Count )
+				int currentIndex = IBaseListKeyImpOwner_GetCurrentItemIndex();
+				if ( currentIndex >= 0 && currentIndex < _ItemsList.Count )
 				{
-					var FItem = _ItemsList[FIndex];
+					var currentItem = _ItemsList[currentIndex];
 					// The detector compares this with the OnDown call from the key-down handler.
 					if( _LongPressDetector.OnUp( kc ) == LongKeyPressDetector3.EUpResult.eLongpress ) //if LongPress is false, then it had been ShortPress.
 					{
-						_View.Model.Click( FItem, UIC.UIElementModels.List.EClickSource.eKeyClickAfterLongPress );
+						_View.Model.Click( currentItem, UIC.UIElementModels.List.EClickSource.eKeyClickAfterLongPress );
 					}
 					else
 					{
-						_View.Model.Click( FItem, UIC.UIElementModels.List.EClickSource.eKeyClick );
+						_View.Model.Click( currentItem, UIC.UIElementModels.List.EClickSource.eKeyClick );
 					}
 				}
 				e.Handled = true;
@@ -123,7 +122,7 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 
 		}
 
-		private void WpfChannelListView_PreviewKeyDown( object sender, Native.Input.KeyEventArgs e )
+		private void WpfEpgEventsListView_PreviewKeyDown( object sender, Native.Input.KeyEventArgs e )
 		{
 			MyKeycode kc = e.ToCPC();
 
@@ -146,14 +145,13 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 				Object obj = item.DataContext;
 				if( !( obj is PriroRel.WPF.Renderers.NativeChannelList.EmptyListModel ) )
 				{
-					int i = this.Items.IndexOf( obj );
-					return i;
+					return this.Items.IndexOf( obj );
 				}
 			}
 			return -1;
 		}
 
-		private void WpfChannelListView_PreviewMouseUp( object sender, Native::Input.MouseButtonEventArgs e )
+		private void WpfEpgEventsListView_PreviewMouseUp( object sender, Native::Input.MouseButtonEventArgs e )
 		{
 			if( e.ChangedButton == Native::Input.MouseButton.Left )
 			{
@@ -165,7 +163,7 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 					SetFocusedIndexValue( i, true );
 					var item = _ItemsList[i];
 					( ( WpfEpgEventsListView )this._View.Renderer ).SetCurrentEvent( i );
-					this._View.Model.Click( item, ( _LongTouchDetector.OnUp() ) ? EClickSource.eMouseLongClick : EClickSource.eMouseClick );
+					this._View.Model.Click( item, _LongTouchDetector.OnUp() ? EClickSource.eMouseLongClick : EClickSource.eMouseClick );
 				}
 				// The event is left unhandled so the ListView's default mouse processing still
 				// runs.
@@ -173,7 +171,7 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 			}
 		}
 
-		private void WpfChannelListView_MouseDown( object sender, Native.Input.MouseButtonEventArgs e )
+		private void WpfEpgEventsListView_PreviewMouseDown( object sender, Native.Input.MouseButtonEventArgs e )
 		{
 
 			if( e.ChangedButton == Native.Input.MouseButton.Right )
@@ -205,12 +203,11 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 			{
 				if( hasFocus )
 				{
-					// Focus is taken first. _oldSelectedIndex is kept here, unlike in the channel
-					// list, because it is the current-item index.
+					// Focus is taken first, then the current item is selected again.
 					this.Focus();
-					if( this._oldSelectedIndex >= 0 && this.SelectedIndex < 0 )
+					if( this._CurrentIndex >= 0 && this.SelectedIndex < 0 )
 					{
-						this.SelectedIndex = this._oldSelectedIndex;
+						this.SelectedIndex = this._CurrentIndex;
 					}
 				}
 				else
@@ -260,14 +257,14 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 		public void SetCurrentEvent( int index )
 		{
 			// Sets both indexes without a range check or a focus test.
-			this.SelectedIndex = _oldSelectedIndex = index;
+			this.SelectedIndex = _CurrentIndex = index;
 
 		}
 		public int IBaseListKeyImpOwner_GetCurrentItemIndex()
 		{
 			// The key helper reads the stored index rather than SelectedIndex, so navigation still
 			// works while SelectedIndex is -1.
-			return _oldSelectedIndex;
+			return _CurrentIndex;
 		}
 
 		public int IBaseListKeyImpOwner_GetPageUpDownCount()
@@ -293,8 +290,8 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 		{
 			if ( index >= 0 && this.Items.Count > index)
 			{
-				int PrevFocused = this._oldSelectedIndex;
-				this._oldSelectedIndex = index;
+				int PrevFocused = this._CurrentIndex;
+				this._CurrentIndex = index;
 
 				// The highlight appears only while the list is focused; the current index is
 				// recorded either way.
@@ -314,8 +311,8 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 				// An index out of range clears both the WPF selection and the current index.
 				this.SelectedIndex = -1;
 
-				int PrevFocused = this._oldSelectedIndex;
-				this._oldSelectedIndex = -1;
+				int PrevFocused = this._CurrentIndex;
+				this._CurrentIndex = -1;
 				if ( PrevFocused >= 0 )
 				{
 					( (WpfEpgEventItemModel )this._ItemsList[PrevFocused] ).UpdateBackgroundColor();
@@ -334,7 +331,7 @@ namespace PriroRel.WPF.Renderers.NativeEpg
 			// The mark and the current index are cleared before the list is rebound.
 			this._EpgListModel.ListStateAndBackground.OnMarkedItem( null, false );
 
-			this._oldSelectedIndex = -1;
+			this._CurrentIndex = -1;
 
 			this.BeginInit();
 			// Any events mode other than eGood shows the empty-list template.
