@@ -43,7 +43,8 @@ namespace Stubs
 				Enable(c);
 		}
 
-		/// <summary>Runs the queued main-thread calls in order, until none is left.</summary>
+		/// <summary>Runs the queued main-thread calls in order, until none is left (at most 10000
+		/// calls).</summary>
 		public static void Pump()
 		{
 			for (int i = 0; i < 10000 && _Queue.TryDequeue(out Action a); i++)

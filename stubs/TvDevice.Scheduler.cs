@@ -3,7 +3,6 @@
 // "record NUM yyyy-MM-ddTHH:mm MINUTES", "remind NUM yyyy-MM-ddTHH:mm", "archive NUM HOURS" (UTC).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace Stubs
 {
@@ -11,7 +10,7 @@ namespace Stubs
 	{
 		public class DeviceTask
 		{
-			public int Channel;
+			public int ChannelNumber;
 			public DateTime UtcStart, UtcEnd;
 			/// <summary>A reminder only shows a message at its start; else the task records.</summary>
 			public bool Reminder;
@@ -29,9 +28,9 @@ namespace Stubs
 			}
 			if (p[0] != "record" && p[0] != "remind")
 				return false;
-			DateTime start = DateTime.SpecifyKind(DateTime.ParseExact(p[2], "yyyy-MM-ddTHH:mm", CultureInfo.InvariantCulture), DateTimeKind.Utc);
+			DateTime start = ParseUtc(p[2]);
 			bool reminder = p[0] == "remind";
-			Tasks.Add(new DeviceTask { Channel = int.Parse(p[1]), UtcStart = start, UtcEnd = reminder ? start : start.AddMinutes(int.Parse(p[3])), Reminder = reminder });
+			Tasks.Add(new DeviceTask { ChannelNumber = int.Parse(p[1]), UtcStart = start, UtcEnd = reminder ? start : start.AddMinutes(int.Parse(p[3])), Reminder = reminder });
 			return true;
 		}
 	}

@@ -39,10 +39,10 @@ namespace Stubs
 		public static TvDevice Load(string path)
 		{
 			TvDevice d = new TvDevice();
-			int n = 0;
+			int lineNumber = 0;
 			foreach (string raw in File.ReadAllLines(path))
 			{
-				n++;
+				lineNumber++;
 				string line = raw.Trim();
 				if (line.Length == 0 || line.StartsWith("#"))
 					continue;
@@ -61,7 +61,7 @@ namespace Stubs
 					}
 					else if (p[0] == "event")
 					{
-						DateTime start = DateTime.SpecifyKind(DateTime.ParseExact(p[2], "yyyy-MM-ddTHH:mm", CultureInfo.InvariantCulture), DateTimeKind.Utc);
+						DateTime start = ParseUtc(p[2]);
 						d.FindChannel(int.Parse(p[1])).Events.Add(new DeviceEvent
 						{
 							UtcStart = start, UtcEnd = start.AddMinutes(int.Parse(p[3])), Title = string.Join(" ", p, 4, p.Length - 4)
@@ -72,10 +72,15 @@ namespace Stubs
 				}
 				catch (Exception e) when (!(e is FormatException && e.Message.StartsWith("line")))
 				{
-					throw new FormatException("line " + n + ": " + e.Message);
+					throw new FormatException("line " + lineNumber + ": " + e.Message);
 				}
 			}
 			return d;
+		}
+
+		static DateTime ParseUtc(string time)
+		{
+			return DateTime.SpecifyKind(DateTime.ParseExact(time, "yyyy-MM-ddTHH:mm", CultureInfo.InvariantCulture), DateTimeKind.Utc);
 		}
 
 		/// <summary>The channel playing now: the first in the file until the program switches.</summary>

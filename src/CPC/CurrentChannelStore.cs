@@ -37,8 +37,7 @@ namespace CPC.Engines
 			{
 				if (!_Channels.TryGetValue(dc, out Channel ch))
 				{
-					ETunerType tuner;
-					Enum.TryParse(dc.Tuner, true, out tuner);
+					Enum.TryParse(dc.Tuner, true, out ETunerType tuner);
 					ch = new Channel { m_ID = new ChannelID(dc.Number), m_Name = dc.Name, m_TunerType = tuner, m_Zoom = dc.Zoom };
 					_Channels[dc] = ch;
 				}

@@ -7,8 +7,6 @@ namespace UIC.Managers
 	}
 }
 
-namespace UIC.UIManager { }
-
 namespace CPC.Helpers
 {
 	using UIC.Managers;

@@ -19,7 +19,8 @@ namespace PriroRel.FtvAppWindows
 			return base.OnKeyPress(args) || OnKeyPressForFocused(args) || RcNumberTextBox.OnKeyPress(args) || OnKeyPressVideoPanel(args) || OnKeyPressChannelInfo(args);
 		}
 
-		/// <summary>Back and Menu on release go to the side video panel; Back it leaves closes it.</summary>
+		/// <summary>Back (or Escape) and Menu on release go to the side video panel; Back it leaves
+		/// closes it.</summary>
 		bool OnKeyPressVideoPanel(UICKeyEventArgs args)
 		{
 			UIC.BaseVideoPanel panel = VideoPanelManager.VideoPanel;
@@ -34,8 +35,8 @@ namespace PriroRel.FtvAppWindows
 			return true;
 		}
 
-		/// <summary>The focused button takes the key; Left and Right move the focus to the
-		/// visible button beside it.</summary>
+		/// <summary>The focused list or button takes the key; from a button, Left and Right move
+		/// the focus to the visible button beside it.</summary>
 		bool OnKeyPressForFocused(UICKeyEventArgs args)
 		{
 			if (FocusManager.Focused is MyListView list)

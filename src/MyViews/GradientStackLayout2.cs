@@ -3,7 +3,8 @@ using Xamarin.Forms;
 
 namespace PriroRel.MyViews
 {
-	/// <summary>A background drawn as a gradient by the platform; here its two colours by type.</summary>
+	/// <summary>A background drawn as a gradient by the platform; here one plain colour by type:
+	/// dark for Main, light otherwise.</summary>
 	public class NativeGradientBackground : BoxView
 	{
 		public enum EBackgroundType

@@ -13,8 +13,7 @@ namespace UIC.AppWindows
 		/// <summary>Center shows the channel info.</summary>
 		protected bool OnKeyPressChannelInfo(UICKeyEventArgs args)
 		{
-			MyKeycode key = args.UpdatedKey;
-			if (key == MyKeycode.DpadCenter && OSD.IsNoneOrSubtitles)
+			if (args.UpdatedKey == MyKeycode.DpadCenter && OSD.IsNoneOrSubtitles)
 			{
 				if (args.bIsDown)
 					OSD.ShowChannelInfo(this, true);

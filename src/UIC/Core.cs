@@ -84,7 +84,7 @@ namespace CPC.PlatformDepended
 	}
 }
 
-// Namespaces that the files name and whose members live in parts not in this build yet.
+// Namespaces that the files name and whose members live in parts not in this build.
 namespace CPC.Dvb { }
 namespace CPC.Code.FormatData { }
 namespace CPC.Runtime.Accessories.AppServices.Logging { }

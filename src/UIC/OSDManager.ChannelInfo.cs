@@ -32,9 +32,7 @@ namespace UIC.OSD
 				_ChannelInfoModel = model;
 				CurrentView = _ChannelInfoViews.Zones.RootView;
 				PriroRel.MainForm.PanelsLayoutManagerForms layout = (PriroRel.MainForm.PanelsLayoutManagerForms)wnd.PanelsLayout;
-				Grid.SetColumn(CurrentView, layout._LeftMenuAndOsdLayoutManager.VideoColumn);
-				Grid.SetRow(CurrentView, layout._LeftMenuAndOsdLayoutManager.VideoRow);
-				layout.RootLayout.Children.Add(CurrentView);
+				FrameworkConverter.FrameworkConverter.GridAdd(layout.RootLayout, CurrentView, layout._LeftMenuAndOsdLayoutManager.VideoColumn, layout._LeftMenuAndOsdLayoutManager.VideoRow);
 				Device.StartTimer(TimeSpan.FromSeconds(1), () =>
 				{
 					model.OnTimer();

@@ -95,8 +95,9 @@ namespace UIC.OSD
 			CurrentView = null;
 		}
 
-		/// <summary>The bottom panel takes the key first, then the toolbar.</summary>
-		bool PanelsOnKeypress(UICKeyEventArgs args, ref bool processByGui)
+		/// <summary>True when the shown OSD panel took the key: the bottom panel takes it first,
+		/// then the toolbar.</summary>
+		public bool OnKeypress(UICKeyEventArgs args, ref bool processByGui)
 		{
 			if (BottomPanel != null && BottomPanel.OsdOnKeypress(args, ref processByGui))
 				return true;

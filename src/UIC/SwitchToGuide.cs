@@ -7,8 +7,7 @@ namespace UIC.Actions.Items
 	{
 		public static void ShowGuide(bool bGrid)
 		{
-			VideoPanelManager vpm = AppWindow.MainWindow.VideoPanelManager;
-			vpm.SetMode(vpm.VideoPanelMode == EVideoPanelMode.Epg ? EVideoPanelMode.None : EVideoPanelMode.Epg);
+			AppWindow.MainWindow.VideoPanelManager.ToggleMode(EVideoPanelMode.Epg);
 		}
 	}
 }

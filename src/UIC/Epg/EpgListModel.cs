@@ -159,7 +159,7 @@ namespace UIC.Epg
 
 		public void UpdateRecordIntervals(List<ChannelID> ids)
 		{
-			_Tasks = Stubs.TvDevice.Current.Tasks.FindAll(t => ids.Exists(id => id.m_Number == t.Channel));
+			_Tasks = Stubs.TvDevice.Current.Tasks.FindAll(t => ids.Exists(id => id.m_Number == t.ChannelNumber));
 		}
 
 		/// <summary>A recording covers some of the event.</summary>

@@ -33,8 +33,7 @@ namespace UIC.OSD.Timeshift
 
 		public void _StateManager_UpdateTimeshiftVisibleAfterErrorChange()
 		{
-			CPC.Engines.GraphStatus status = CPC.Engines.GraphStatus.g_CurrentStatus;
-			_Zone.IsVisible = !status.IsError;
+			_Zone.IsVisible = !CPC.Engines.GraphStatus.g_CurrentStatus.IsError;
 		}
 
 		public void OnUpdateSize(EVideoPanelMode mode)
