@@ -170,7 +170,7 @@ namespace PriroRel.OSD
 
             // When a delayed size callback is installed, items start hidden until the first width
             // pass places them.
-            if (FrameworkConverter.FrameworkConverter.SetDelayedSizeChangedIfNeed(_MainLayout, new Action(UpdateVisibleOfButtons)))
+            if (FrameworkConverter.FrameworkConverter.SetDelayedSizeChangedIfNeed(_MainLayout, UpdateVisibleOfButtons))
                 HideAllItems();
 
             // In right-menu mode the menu panel comes last, after all buttons, so it ends up at

@@ -306,7 +306,7 @@ namespace PriroRel.UIEpg
 			}
 
 			List<BaseTypes.ChannelID> ids = new List<BaseTypes.ChannelID>();
-			ids.Add(((BaseTypes.Channel0)channel.OrigenalChannel).m_ID);
+			ids.Add(channel.OrigenalChannel.m_ID);
 
 			if (_RecordInterval != null)
 				_RecordInterval.UpdateRecordIntervals(ids);

@@ -121,7 +121,7 @@ namespace UIC.Epg
 		{
 			EpgChannel channel = CurrentEpgChannel;
 			DateTime now = DateTime.UtcNow;
-			return channel != null && Stubs.TvDevice.Current.ArchiveHours.TryGetValue(((Channel0)channel.OrigenalChannel).m_ID.m_Number, out int hours)
+			return channel != null && Stubs.TvDevice.Current.ArchiveHours.TryGetValue(channel.OrigenalChannel.m_ID.m_Number, out int hours)
 				&& ev.UtcEndTime <= now && ev.UtcTime >= now.AddHours(-hours);
 		}
 
