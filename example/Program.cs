@@ -93,7 +93,7 @@ namespace Example
 				if (e is ProgressBar pb) line += " progress=" + pb.Progress.ToString("0.00", CultureInfo.InvariantCulture);
 				if (ve.BackgroundColor != Color.Default) line += " back=" + ve.BackgroundColor.ToHex();
 				if (e is BoxView bv && bv.Color != Color.Default) line += " color=" + bv.Color.ToHex();
-				if (e is Label l2 && l2.TextColor != Color.Default) line += " fore=" + l2.TextColor.ToHex();
+				if (e is Label label && label.TextColor != Color.Default) line += " fore=" + label.TextColor.ToHex();
 				if (e == focused) line += " focused";
 				Console.WriteLine(line);
 			}
